@@ -1,0 +1,197 @@
+namespace Melviren.SceneGraphChart.Nodes
+{
+    using Melviren.ComponentSystem;
+    using Melviren.ComponentSystem.Interop;
+    using Melviren.SceneGraphChart.Attributes;
+    using Melviren.SceneGraphChart.Components;
+    using Melviren.SceneGraphChart.Properties;
+    using Melviren.TabularData;
+    using System;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Holds one series of doubles and its unit. Both can be filled from tabular results through
+    /// SetVariableData.
+    /// </summary>
+    [SceneNodeDecl(BranchOrLeaf.Branch)]
+    [SceneNodeProperty(typeof(IEnumerable<double>), "data")]
+    [SceneNodeProperty(typeof(string), "unit")]
+    public class VariableData : Node
+    {
+        internal VariableData(Melviren.SceneGraphChart.Components.INode p_modelNode) : base(p_modelNode)
+        {
+        }
+
+        /// <summary>
+        /// Accepts only scalar variables, and for these it always reads component X. Other
+        /// dimensions throw ScalarDataExpected before any property is touched.
+        /// </summary>
+        public void SetVariableData(IVariableDataIter iter, IVariableInfo info)
+        {
+            if (info.DataDimension != Dimensions.kScalar)
+            {
+                throw new ArrayData.ScalarDataExpected();
+            }
+            this.SetVariableData(iter, info, ArrayData.Component.X);
+        }
+
+        /// <summary>
+        /// Null arguments are rejected before either property is written. Unit is written before
+        /// Data, so if building the ArrayData throws, the node may be left holding the new unit
+        /// with the old data.
+        /// </summary>
+        public void SetVariableData(IVariableDataIter iter, IVariableInfo info, ArrayData.Component dataComponent)
+        {
+            if ((iter == null) || (info == null))
+            {
+                throw new System.NullReferenceException("Invalid data iter or info defined!");
+            }
+            this.Unit = info.Unit;
+            this.Data = new ArrayData(iter, info, dataComponent);
+        }
+
+        public PropertyName DataName
+        {
+            get
+            {
+                PropertyName name = new PropertyName(base.GetQualifiedPropertyName("data"));
+                return name;
+            }
+        }
+
+        public void DataReset()
+        {
+            base.PropertyMap.ResetProperty(base.GetQualifiedPropertyName("data"));
+        }
+
+        public bool DataIsDefined
+        {
+            get
+            {
+                bool bDefined;
+                base.PropertyMap.IsPropertyDefined(base.GetQualifiedPropertyName("data"), out bDefined);
+                return bDefined;
+            }
+        }
+
+        public void DataForceModified()
+        {
+            base.PropertyMap.TouchProperty(base.GetQualifiedPropertyName("data"));
+        }
+
+        public IEnumerable<double> Data
+        {
+            get
+            {
+                string ppcName = base.GetQualifiedPropertyName("data");
+                if (!base.PropertyMap.IsProperty(ppcName))
+                {
+                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
+                    throw new Node.UnknownProperty(ppcName);
+                }
+                if (!base.PropertyMap.IsPropertyTypeDoubleList(ppcName))
+                {
+                    throw new Node.InvalidPropertyType(ppcName, typeof(IEnumerable<double>));
+                }
+                // The native list is copied into a new List<double>. Changing the returned list
+                // does not change the node; assign Data again to store changes.
+                IListCpp Value;
+                base.PropertyMap.GetPropertyDoubleList(ppcName, out Value);
+                return new List<double>(new ListCpp<double>(Value));
+            }
+            set
+            {
+                string ppcName = base.GetQualifiedPropertyName("data");
+                if (!base.PropertyMap.IsProperty(ppcName))
+                {
+                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
+                    throw new Node.UnknownProperty(ppcName);
+                }
+                if (!base.PropertyMap.IsPropertyTypeDoubleList(ppcName))
+                {
+                    throw new Node.InvalidPropertyType(ppcName, typeof(IEnumerable<double>));
+                }
+                // The items are added through the typed ListCpp wrapper, but it is the underlying
+                // VariantColl that is handed to SetPropertyDoubleList. An empty sequence stores an
+                // empty list.
+                IListCpp lstValue_2 = new VariantColl();
+                ListCpp<double> lstValue = new ListCpp<double>(lstValue_2);
+                foreach (double lstValue_temp in value)
+                {
+                    double lstValue_item = lstValue_temp;
+                    lstValue.Add(lstValue_item);
+                }
+                base.PropertyMap.SetPropertyDoubleList(ppcName, lstValue_2);
+            }
+        }
+
+        public PropertyName UnitName
+        {
+            get
+            {
+                PropertyName name = new PropertyName(base.GetQualifiedPropertyName("unit"));
+                return name;
+            }
+        }
+
+        public void UnitReset()
+        {
+            base.PropertyMap.ResetProperty(base.GetQualifiedPropertyName("unit"));
+        }
+
+        public bool UnitIsDefined
+        {
+            get
+            {
+                bool bDefined;
+                base.PropertyMap.IsPropertyDefined(base.GetQualifiedPropertyName("unit"), out bDefined);
+                return bDefined;
+            }
+        }
+
+        public void UnitForceModified()
+        {
+            base.PropertyMap.TouchProperty(base.GetQualifiedPropertyName("unit"));
+        }
+
+        /// <summary>
+        /// Throws UnknownProperty if the node lacks "unit", and InvalidPropertyType if it is not
+        /// stored as a string. SetVariableData sets this from info.Unit.
+        /// </summary>
+        public string Unit
+        {
+            get
+            {
+                string rValue;
+                string ppcName = base.GetQualifiedPropertyName("unit");
+                if (!base.PropertyMap.IsProperty(ppcName))
+                {
+                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
+                    throw new Node.UnknownProperty(ppcName);
+                }
+                if (!base.PropertyMap.IsPropertyTypeString(ppcName))
+                {
+                    throw new Node.InvalidPropertyType(ppcName, typeof(string));
+                }
+                base.PropertyMap.GetPropertyString(ppcName, out rValue);
+                return rValue;
+            }
+            set
+            {
+                string rValue;
+                string ppcName = base.GetQualifiedPropertyName("unit");
+                if (!base.PropertyMap.IsProperty(ppcName))
+                {
+                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
+                    throw new Node.UnknownProperty(ppcName);
+                }
+                if (!base.PropertyMap.IsPropertyTypeString(ppcName))
+                {
+                    throw new Node.InvalidPropertyType(ppcName, typeof(string));
+                }
+                rValue = value;
+                base.PropertyMap.SetPropertyString(ppcName, rValue);
+            }
+        }
+    }
+}
