@@ -187,6 +187,23 @@ namespace Melviren.SceneGraphChart.Components
 
     #endregion
 
+    #region IBoostSharedPtr
+
+    [ComImport]
+    [Guid("9b0e4b5c-52d6-4c0f-9a43-6d2b7e1f3c81")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IBoostSharedPtr
+    {
+        /// <summary>
+        /// The payload stays on the native side; managed code only hands the pointer back to it.
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        void Handle();
+    }
+
+    #endregion
+
     #region IConfiguration
 
     [ComImport]
@@ -333,6 +350,31 @@ namespace Melviren.SceneGraphChart.Components
 
     #endregion
 
+    #region IErrorHandler
+
+    /// <summary>
+    /// Implemented by managed code and handed to the engine at boot-up; the engine reports its messages through it.
+    /// </summary>
+    [ComImport]
+    [Guid("c4d2a8e1-7f35-4b9e-8d16-2e5a9c0b7f43")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IErrorHandler
+    {
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        void Error([In, MarshalAs(UnmanagedType.BStr)] string p_message, [In, MarshalAs(UnmanagedType.BStr)] string p_details);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        void FatalError([In, MarshalAs(UnmanagedType.BStr)] string p_message, [In, MarshalAs(UnmanagedType.BStr)] string p_details);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        void Warning([In, MarshalAs(UnmanagedType.BStr)] string p_message, [In, MarshalAs(UnmanagedType.BStr)] string p_details);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        void Information([In, MarshalAs(UnmanagedType.BStr)] string p_message, [In, MarshalAs(UnmanagedType.BStr)] string p_details);
+    }
+
+    #endregion
+
     #region IEventHandler
 
     [ComImport]
@@ -412,6 +454,467 @@ namespace Melviren.SceneGraphChart.Components
         [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
         [return: MarshalAs(UnmanagedType.I1)]
         bool OnResize([In] Size p_size);
+    }
+
+    #endregion
+
+    #region IImage
+
+    [ComImport]
+    [Guid("e1a7c3d9-2b64-4f08-a5c1-7d93e0b4f6a2")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IImage
+    {
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void Load([In, MarshalAs(UnmanagedType.BStr)] string p_filepath);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void Size(out Size p_size);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPixel([In] Pos p_pos, out Color p_color);
+    }
+
+    #endregion
+
+    #region IModificationCallback
+
+    /// <summary>
+    /// Implemented by managed code and called by the engine for property changes and node events in the bound scene.
+    /// </summary>
+    [ComImport]
+    [Guid("5f8b2d47-9c1e-4a63-b0d5-83e6f2a9c174")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IModificationCallback
+    {
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        void PropertyChange([In, MarshalAs(UnmanagedType.Interface)] INode p_modelNode, [In, MarshalAs(UnmanagedType.BStr)] string p_name, [In, MarshalAs(UnmanagedType.Interface)] IBoostSharedPtr p_data);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        void NodeEvent([In, MarshalAs(UnmanagedType.Interface)] INode p_sender, [In, MarshalAs(UnmanagedType.Interface)] INode p_eventArgs);
+    }
+
+    #endregion
+
+    #region INode
+
+    /// <summary>
+    /// A native scene node; it is also its own property map.
+    /// </summary>
+    [ComImport]
+    [Guid("2d6f9a31-e845-4c7b-9f02-b15c8e7d4a96")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface INode : IProperties
+    {
+        /// <summary>
+        /// The id is unique and stable for the lifetime of the native node.
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        Int32 Id();
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        Int32 TypeId();
+
+        string Name
+        {
+            [MethodImplAttribute(MethodImplOptions.InternalCall)]
+            [return: MarshalAs(UnmanagedType.BStr)]
+            get;
+            [MethodImplAttribute(MethodImplOptions.InternalCall)]
+            [param: In, MarshalAs(UnmanagedType.BStr)]
+            set;
+        }
+
+        UInt32 UserTag
+        {
+            [MethodImplAttribute(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImplAttribute(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void TouchNode();
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void Attach([In, MarshalAs(UnmanagedType.Interface)] INode p_node);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void Detach([In, MarshalAs(UnmanagedType.Interface)] INode p_node);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void Clear();
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool HasRef([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void AttachToRef([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In, MarshalAs(UnmanagedType.Interface)] INode p_node);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void DetachFromRef([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In, MarshalAs(UnmanagedType.Interface)] INode p_node);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void ClearFromRef([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsRefList([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        /// <summary>
+        /// The list may come back null; GetChildren always returns one, empty or not.
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetRefNodes([In, MarshalAs(UnmanagedType.BStr)] string p_name, [MarshalAs(UnmanagedType.Interface)] out Melviren.ComponentSystem.IListCpp p_nodes);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetChildren([MarshalAs(UnmanagedType.Interface)] out Melviren.ComponentSystem.IListCpp p_nodes);
+    }
+
+    #endregion
+
+    #region IProperties
+
+    [ComImport]
+    [Guid("8a3c5e72-1b9d-4f46-a7e0-c94d2b6f1e58")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IProperties
+    {
+        /// <summary>
+        /// Every member takes the qualified property name, such as "text.font.size".
+        /// </summary>
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsProperty([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void IsPropertyDefined([In, MarshalAs(UnmanagedType.BStr)] string p_name, [MarshalAs(UnmanagedType.I1)] out bool p_defined);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void ResetProperty([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void TouchProperty([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeBool([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyBool([In, MarshalAs(UnmanagedType.BStr)] string p_name, [MarshalAs(UnmanagedType.I1)] out bool p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyBool([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In, MarshalAs(UnmanagedType.I1)] bool p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeFloat([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyFloat([In, MarshalAs(UnmanagedType.BStr)] string p_name, out float p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyFloat([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] float p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeDouble([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyDouble([In, MarshalAs(UnmanagedType.BStr)] string p_name, out double p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyDouble([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] double p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeUint([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyUint([In, MarshalAs(UnmanagedType.BStr)] string p_name, out uint p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyUint([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] uint p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeString([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyString([In, MarshalAs(UnmanagedType.BStr)] string p_name, [MarshalAs(UnmanagedType.BStr)] out string p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyString([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In, MarshalAs(UnmanagedType.BStr)] string p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeColor([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyColor([In, MarshalAs(UnmanagedType.BStr)] string p_name, out Color p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyColor([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] Color p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeColorList([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyColorList([In, MarshalAs(UnmanagedType.BStr)] string p_name, [MarshalAs(UnmanagedType.Interface)] out Melviren.ComponentSystem.IListCpp p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyColorList([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In, MarshalAs(UnmanagedType.Interface)] Melviren.ComponentSystem.IListCpp p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeDoubleList([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyDoubleList([In, MarshalAs(UnmanagedType.BStr)] string p_name, [MarshalAs(UnmanagedType.Interface)] out Melviren.ComponentSystem.IListCpp p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyDoubleList([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In, MarshalAs(UnmanagedType.Interface)] Melviren.ComponentSystem.IListCpp p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeInt32List([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyInt32List([In, MarshalAs(UnmanagedType.BStr)] string p_name, [MarshalAs(UnmanagedType.Interface)] out Melviren.ComponentSystem.IListCpp p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeStringList([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyStringList([In, MarshalAs(UnmanagedType.BStr)] string p_name, [MarshalAs(UnmanagedType.Interface)] out Melviren.ComponentSystem.IListCpp p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyStringList([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In, MarshalAs(UnmanagedType.Interface)] Melviren.ComponentSystem.IListCpp p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeVector3([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyVector3([In, MarshalAs(UnmanagedType.BStr)] string p_name, out Vector3 p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyVector3([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] Vector3 p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypePos([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyPos([In, MarshalAs(UnmanagedType.BStr)] string p_name, out Pos p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeAxisPair([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyAxisPair([In, MarshalAs(UnmanagedType.BStr)] string p_name, out AxisPair p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyAxisPair([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] AxisPair p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeBarSide([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyBarSide([In, MarshalAs(UnmanagedType.BStr)] string p_name, out BarSide p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyBarSide([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] BarSide p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeBoundingBox([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyBoundingBox([In, MarshalAs(UnmanagedType.BStr)] string p_name, out BoundingBox p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeCursorType([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyCursorType([In, MarshalAs(UnmanagedType.BStr)] string p_name, out CursorType p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeFillPattern([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyFillPattern([In, MarshalAs(UnmanagedType.BStr)] string p_name, out FillPattern p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyFillPattern([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] FillPattern p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeLinePattern([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyLinePattern([In, MarshalAs(UnmanagedType.BStr)] string p_name, out LinePattern p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyLinePattern([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] LinePattern p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeLocaleLanguage([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyLocaleLanguage([In, MarshalAs(UnmanagedType.BStr)] string p_name, out LocaleLanguage p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyLocaleLanguage([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] LocaleLanguage p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeLogBase([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyLogBase([In, MarshalAs(UnmanagedType.BStr)] string p_name, out LogBase p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyLogBase([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] LogBase p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeMinMaxUint([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyMinMaxUint([In, MarshalAs(UnmanagedType.BStr)] string p_name, out MinMaxUint p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyMinMaxUint([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] MinMaxUint p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeOrientation([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyOrientation([In, MarshalAs(UnmanagedType.BStr)] string p_name, out Orientation p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyOrientation([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] Orientation p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypePointPattern([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyPointPattern([In, MarshalAs(UnmanagedType.BStr)] string p_name, out PointPattern p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyPointPattern([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] PointPattern p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeQuantityDouble([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyQuantityDouble([In, MarshalAs(UnmanagedType.BStr)] string p_name, out QuantityDouble p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyQuantityDouble([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] QuantityDouble p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeQuantityMinMaxDouble([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyQuantityMinMaxDouble([In, MarshalAs(UnmanagedType.BStr)] string p_name, out QuantityMinMaxDouble p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyQuantityMinMaxDouble([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] QuantityMinMaxDouble p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeRelativeViewport([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyRelativeViewport([In, MarshalAs(UnmanagedType.BStr)] string p_name, out RelativeViewport p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyRelativeViewport([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] RelativeViewport p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeSymbolShape([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertySymbolShape([In, MarshalAs(UnmanagedType.BStr)] string p_name, out SymbolShape p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertySymbolShape([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] SymbolShape p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeSymbolSizeDefinition([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertySymbolSizeDefinition([In, MarshalAs(UnmanagedType.BStr)] string p_name, out SymbolSizeDefinition p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertySymbolSizeDefinition([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] SymbolSizeDefinition p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeTitlePosition([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyTitlePosition([In, MarshalAs(UnmanagedType.BStr)] string p_name, out TitlePosition p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyTitlePosition([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] TitlePosition p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsPropertyTypeVariableStyle([In, MarshalAs(UnmanagedType.BStr)] string p_name);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetPropertyVariableStyle([In, MarshalAs(UnmanagedType.BStr)] string p_name, out VariableStyle p_value);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void SetPropertyVariableStyle([In, MarshalAs(UnmanagedType.BStr)] string p_name, [In] VariableStyle p_value);
+    }
+
+    #endregion
+
+    #region IUnitsConverter
+
+    /// <summary>
+    /// Implemented by managed code and called by the engine for unit conversions and display units.
+    /// </summary>
+    [ComImport]
+    [Guid("b7e41f09-6a2c-4d85-93fb-0e8c5a1d27b6")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IUnitsConverter
+    {
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsConvertable([In, MarshalAs(UnmanagedType.BStr)] string fromUnits, [In, MarshalAs(UnmanagedType.BStr)] string toUnits);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetConversionFactors([In, MarshalAs(UnmanagedType.BStr)] string quantity, [In, MarshalAs(UnmanagedType.BStr)] string fromUnits, [In, MarshalAs(UnmanagedType.BStr)] string toUnits, out double multiplier, out double offset);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetDisplayInPreferredUnits();
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall)]
+        void GetDisplayUnits([In, MarshalAs(UnmanagedType.BStr)] string quantity, [MarshalAs(UnmanagedType.BStr)] out string units);
+
+        [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsConsistentQuantityUnit([In, MarshalAs(UnmanagedType.BStr)] string quantity, [In, MarshalAs(UnmanagedType.BStr)] string units);
     }
 
     #endregion
@@ -747,6 +1250,48 @@ namespace Melviren.SceneGraphChart.Components
     {
         HorizontalEdgeBottom,
         HorizontalEdgeTop
+    }
+
+    #endregion
+
+    #region Matrix4
+
+    /// <summary>
+    /// Sixteen doubles named m{column}{row}, in field order m00 to m33.
+    /// </summary>
+    public struct Matrix4
+    {
+        public Double m00;
+
+        public Double m01;
+
+        public Double m02;
+
+        public Double m03;
+
+        public Double m10;
+
+        public Double m11;
+
+        public Double m12;
+
+        public Double m13;
+
+        public Double m20;
+
+        public Double m21;
+
+        public Double m22;
+
+        public Double m23;
+
+        public Double m30;
+
+        public Double m31;
+
+        public Double m32;
+
+        public Double m33;
     }
 
     #endregion

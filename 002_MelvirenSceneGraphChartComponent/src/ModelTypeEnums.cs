@@ -86,6 +86,17 @@ namespace Melviren.SceneGraphChart.Components
     }
 
     /// <summary>
+    /// Coclass of a queued model node; nothing in the add-in calls its members.
+    /// </summary>
+    [ComImport]
+    [Guid("0338aa75-e8cb-46ec-ba45-916e5f75af35")]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
+    [ClassInterface(ClassInterfaceType.None)]
+    public class _ModelNodeQueuedClass
+    {
+    }
+
+    /// <summary>
     /// Values are shared with native code, so existing numbers must not change.
     /// </summary>
     public enum ModelNodeType

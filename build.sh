@@ -1,0 +1,15 @@
+#!/bin/bash
+# Builds everything into out/ and runs the tests; the last line is "N passed, N failed".
+set -eo pipefail
+cd "$(dirname "$0")"
+dotnet build Melviren.SceneGraphChart.slnx -nologo -v q
+if [ -f out/Melviren.SceneGraphChart.Tests.dll ]; then
+  runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
+  (cd out && mono "$runner" Melviren.SceneGraphChart.Tests.dll -parallel none -nocolor) | tee out/test.log || true
+  total=$(grep -oE 'Total: [0-9]+' out/test.log | tail -1 | grep -oE '[0-9]+')
+  failed=$(grep -oE 'Failed: [0-9]+' out/test.log | tail -1 | grep -oE '[0-9]+')
+  echo "$((${total:-0} - ${failed:-0})) passed, ${failed:-0} failed"
+  [ -n "$total" ] && [ "${failed:-1}" = 0 ]
+else
+  echo "0 passed, 0 failed"
+fi
