@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Melmedex.UI.Views;
 using Melviren.SceneGraphChart.View;
-using Melviren.SceneGraphChart.View.Plugins;
 
 namespace Melviren.SceneGraphChart
 {

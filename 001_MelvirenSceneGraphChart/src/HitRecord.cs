@@ -13,7 +13,7 @@ namespace Melviren.SceneGraphChart
         /// <summary>
         /// Scene graph instance the hit occured on.
         /// </summary>
-        public readonly NodePath Instance = null;
+        public readonly NodePath Instance;
         /// <summary>
         /// Corresponds to the node that was hit.
         /// </summary>

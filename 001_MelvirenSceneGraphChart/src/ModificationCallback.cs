@@ -1,7 +1,6 @@
 using Melviren.SceneGraphChart.Components;
 using Melviren.SceneGraphChart.Nodes;
 using Melviren.SceneGraphChart.Events;
-using Melviren.SceneGraphChart.View.Plugins;
 using Melmedex.Utilities;
 
 

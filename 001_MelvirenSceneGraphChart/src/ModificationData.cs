@@ -1,7 +1,5 @@
 using System.Runtime.InteropServices;
-using Melviren.Core;
 using Melviren.TabularData;
-using Melviren.Utilities;
 using Melviren.SceneGraphChart.Properties;
 
 namespace Melviren.SceneGraphChart

@@ -1,5 +1,4 @@
 using Melmedex.Core.Events;
-using Melmedex.Core.Utilities;
 using Melmedex.Utilities.Sdk;
 
 namespace Melviren.SceneGraphChart

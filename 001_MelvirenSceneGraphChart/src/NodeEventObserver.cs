@@ -1,5 +1,4 @@
 using Melmedex.Core.Events;
-using Melmedex.Utilities.DotNet;
 using Melviren.SceneGraphChart.Events;
 using System;
 using System.Collections.Generic;

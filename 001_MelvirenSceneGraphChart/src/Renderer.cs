@@ -15,7 +15,7 @@ namespace Melviren.SceneGraphChart
 		/// Initialize runs before any interface is taken from the device. All later calls go
 		/// through casts of the same object.
 		/// </summary>
-		public Renderer(IDevice window)
+		public Renderer(Components.IDevice window)
 		{
 			if (window == null)
 				throw new NullReferenceException("Renderer cannot be initialized with a null window!");
@@ -264,10 +264,10 @@ namespace Melviren.SceneGraphChart
 
 			switch(p_versionId) {
 				case VersionId.OpenGL:
-					deviceVersionId = DeviceVersionId.OpenGL;
+					deviceVersionId = DeviceVersionId.DeviceVersionOpenGL;
 					break;
 				case VersionId.GLSL:
-					deviceVersionId = DeviceVersionId.GLSL;
+					deviceVersionId = DeviceVersionId.DeviceVersionGLSL;
 					break;
 				default:
 					throw new NotImplementedException("Unhandled Device.VersionId: " + p_versionId);
@@ -285,16 +285,16 @@ namespace Melviren.SceneGraphChart
 			_device.GetDeviceVendor(out deviceVendor);
 			Vendor? vendor;
 			switch(deviceVendor) {
-				case DeviceVendor.AMD:
+				case DeviceVendor.DeviceVendorAMD:
 					vendor = Vendor.AMD;
 					break;
-				case DeviceVendor.NVIDIA:
+				case DeviceVendor.DeviceVendorNVIDIA:
 					vendor = Vendor.NVIDIA;
 					break;
-				case DeviceVendor.MESA:
+				case DeviceVendor.DeviceVendorMESA:
 					vendor = Vendor.MESA;
 					break;
-				case DeviceVendor.Unknown:
+				case DeviceVendor.DeviceVendorUnknown:
 					vendor = Vendor.Unknown;
 					break;
 				default:
@@ -313,9 +313,9 @@ namespace Melviren.SceneGraphChart
 		public void SaveImage(String outputFile, uint width, uint height, ImageFormat format)
 		{
 			// Any format other than Bmp is written as PNG.
-			ImageType pType = ImageType.Png;
+			ImageType pType = ImageType.ImageTypePng;
 			if (format == ImageFormat.Bmp)
-				pType = ImageType.Bmp;
+				pType = ImageType.ImageTypeBmp;
 
 			Size pSize;
 			pSize.width = width;
@@ -457,7 +457,7 @@ namespace Melviren.SceneGraphChart
 		
 		public enum ImageFormat { Bmp, Png };
 
-		private IDevice _device;
+		private Components.IDevice _device;
 		private ISceneRenderer _renderer;
 		private IEventHandler _eventHandler;
 		private QueryByNodePath _nodePathQuery;

@@ -5,11 +5,7 @@ using System.Runtime.CompilerServices;
 using Melviren.ComponentSystem.Interop;
 
 using Melmedex.UI;
-using Melmedex.UI.Commands;
-using Melmedex.UI.Interfaces;
-using Melmedex.Utility;
 using Melmedex.Core.Addins;
-using Melmedex.Core.Util;
 using Melmedex.Core;
 
 namespace Melviren.SceneGraphChart

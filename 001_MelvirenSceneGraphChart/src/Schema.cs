@@ -9,6 +9,7 @@ using Melmedex.Utilities;
 using Melviren.ComponentSystem;
 using Melviren.ComponentSystem.Interop;
 using Color = Melmedex.Utilities.Color;
+using Pos = Melviren.SceneGraphChart.Properties.Pos;
 
 namespace Melviren.SceneGraphChart
 {

@@ -89,12 +89,12 @@ namespace Melviren.SceneGraphChart {
 
                 if (record.SubObjectId != null) {
                     p_idStream.Add((ulong)record.SubObjectId);
-                    idFlag |= (int)Components.SelectionSet.IDFlag.SubObject;
+                    idFlag |= (int)Components.MultiSelectEntryFlags.MultiSelectEntryHasSubordinate;
                 }
 
                 if (record.ContextId != null) {
                     p_idStream.Add((ulong)record.ContextId);
-                    idFlag |= (int)Components.SelectionSet.IDFlag.Context;
+                    idFlag |= (int)Components.MultiSelectEntryFlags.MultiSelectEntryHasContext;
                 }
 
                 p_pathFlags.Add( idFlag );

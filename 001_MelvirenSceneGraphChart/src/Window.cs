@@ -327,15 +327,15 @@ namespace Melviren.SceneGraphChart {
 
             if ((keys & Melmedex.UI.Toolkit.Keys.Control) == Melmedex.UI.Toolkit.Keys.Control)
             {
-                modifiers |= Components.Modifier.Control;
+                modifiers |= Components.Modifier.ModifierCtrl;
             }
             if ((keys & Melmedex.UI.Toolkit.Keys.Menu) == Melmedex.UI.Toolkit.Keys.Menu)
             {
-                modifiers |= Components.Modifier.Alt;
+                modifiers |= Components.Modifier.ModifierAlt;
             }
             if ((keys & Melmedex.UI.Toolkit.Keys.Shift) == Melmedex.UI.Toolkit.Keys.Shift)
             {
-                modifiers |= Components.Modifier.Shift;
+                modifiers |= Components.Modifier.ModifierShift;
             }
 
             return modifiers;
@@ -364,13 +364,13 @@ namespace Melviren.SceneGraphChart {
         {
             SceneGraphChart.Components.MouseButton b = 0;
             if( args.Button == Melmedex.UI.Toolkit.MouseButton.Left ) {
-               b |= Components.MouseButton.Left;
+               b |= Components.MouseButton.MouseLeft;
             }
             if( args.Button == Melmedex.UI.Toolkit.MouseButton.Right ) {
-               b |= Components.MouseButton.Right;
+               b |= Components.MouseButton.MouseRight;
             }
             if( args.Button == Melmedex.UI.Toolkit.MouseButton.Middle ) {
-               b |= Components.MouseButton.Middle;
+               b |= Components.MouseButton.MouseMiddle;
             }
             return b;
         }

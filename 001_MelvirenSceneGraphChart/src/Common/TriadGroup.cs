@@ -5,6 +5,8 @@ using Melviren.SceneGraphChart.Core;
 using Melviren.SceneGraphChart.Components;
 using Melviren.SceneGraphChart.Properties;
 using Melmedex.Utilities;
+using Vector3 = Melviren.SceneGraphChart.Properties.Vector3;
+using Quaternion = Melviren.SceneGraphChart.Properties.Quaternion;
 
 namespace Melviren.SceneGraphChart.Common
 {
@@ -45,7 +47,7 @@ namespace Melviren.SceneGraphChart.Common
 			// One arrow symbol is shared by all three axes, so changing its shape changes every
 			// axis.
 			var shape = factory.Create<Symbol>();
-			shape.Shape = SymbolShape.Arrow;
+			shape.Shape = SymbolShape.SymbolShape3DArrow;
 			XAxis.Shape = shape;
 			YAxis.Shape = shape;
 			ZAxis.Shape = shape;

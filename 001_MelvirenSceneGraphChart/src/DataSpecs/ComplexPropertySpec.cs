@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using Melmedex.Core;
 using Melmedex.Core.DataSpecs;
-using Melmedex.Core.Annotations;
 
 namespace Melviren.SceneGraphChart.DataSpecs
 {

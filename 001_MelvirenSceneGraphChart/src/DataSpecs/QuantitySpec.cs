@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using Melmedex.Core;
-using Melmedex.Core.Annotations;
 using Melmedex.Core.DataSpecs;
 using Melmedex.Core.Units;
 

@@ -1,5 +1,4 @@
 using System;
-using Melviren.UI.Toolkit;
 using Melmedex.Core.DataSpecs;
 
 namespace Melviren.SceneGraphChart.Device

@@ -3,8 +3,6 @@ using Melviren.SceneGraphChart.Nodes;
 using Melviren.SceneGraphChart.Components;
 using Melviren.ComponentSystem;
 using Melviren.ComponentSystem.Interop;
-using Melmedex.Core.Forward;
-using Melviren.TabularData.Interop;
 
 namespace Melviren.SceneGraphChart.Events
 {

@@ -1,18 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using Melviren.SceneGraphChart.ContextManager;
 using Melviren.SceneGraphChart.Nodes;
-using Melviren.SceneGraphChart.Shapes;
-using Melviren.SceneGraphChart.Style;
-using Melviren.SceneGraphChart.Parametrics;
-using Melviren.SceneGraphChart.Parametrics.Parametrizer;
 using Melviren.SceneGraphChart.Events.Cursor;
 using Melviren.SceneGraphChart.Components;
-using Melviren.SceneGraphChart.Highlighting;
 using Melviren.SceneGraphChart.Events;
 
-using Melmedex.Core.Forward;
 
 namespace Melviren.SceneGraphChart.Events
 {

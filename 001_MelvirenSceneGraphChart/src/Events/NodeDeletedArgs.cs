@@ -1,18 +1,9 @@
 using System;
 
-using Melviren.SceneGraphChart.ContextManager;
 using Melviren.SceneGraphChart.Components;
 using Melviren.SceneGraphChart.Nodes;
-using Melviren.SceneGraphChart.Shapes;
-using Melviren.SceneGraphChart.Style;
 using Melviren.SceneGraphChart.Properties;
 using Melviren.ComponentSystem.Interop;
-using Melviren.SceneGraphChart.Parametrics;
-using Melviren.SceneGraphChart.Parametrics.Parametrizer;
-using Melviren.SceneGraphChart.Shapes.VFCurve;
-using Melviren.SceneGraphChart.Highlighting;
-using Melmedex.Core.Forward;
-using Melviren.Core.Generational;
 
 namespace Melviren.SceneGraphChart.Events
 {

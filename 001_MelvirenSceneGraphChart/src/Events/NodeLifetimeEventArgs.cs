@@ -1,18 +1,10 @@
 using System.Collections.Generic;
 using Melviren.SceneGraphChart.Properties;
 using Melviren.SceneGraphChart.Nodes;
-using Melviren.SceneGraphChart.Style;
 using Melviren.SceneGraphChart.Components;
 using Melviren.ComponentSystem;
 using Melviren.ComponentSystem.Interop;
-using Melviren.SceneGraphChart.Components.Command;
-using Melviren.Units.DataModel;
-using Melviren.SceneGraphChart.Shapes;
 using Melviren.SceneGraphChart.Events;
-using Melviren.SceneGraphChart.ContextManager;
-using Melviren.Core.Generational;
-using Melmedex.Core.Forward;
-using Melviren.TabularData.Interop;
 
 namespace Melviren.SceneGraphChart.Events
 {

@@ -3,12 +3,7 @@ using Melviren.SceneGraphChart.Nodes;
 using Melviren.SceneGraphChart.Components;
 using Melviren.ComponentSystem;
 using Melviren.ComponentSystem.Interop;
-using Melviren.SceneGraphChart.Components.Command;
-using Melviren.Units.DataModel;
-using Melviren.SceneGraphChart.Shapes;
 using Melviren.SceneGraphChart.Events;
-using Melmedex.Core.Forward;
-using Melviren.TabularData.Interop;
 
 namespace Melviren.SceneGraphChart.Events
 {

@@ -3,9 +3,6 @@ using Melviren.ComponentSystem.Interop;
 using Melviren.SceneGraphChart.Properties;
 using Melviren.SceneGraphChart.Nodes;
 using Melviren.SceneGraphChart.Components;
-using Melviren.SceneGraphChart.Components.Command;
-using Melviren.Units.DataModel;
-using Melmedex.Core.Forward;
 
 namespace Melviren.SceneGraphChart.Events
 {

@@ -1,11 +1,9 @@
 using Melmedex.UI;
 using Melmedex.UI.Views;
-using Melviren.SceneGraphChart.Dom;
 using Melviren.SceneGraphChart.View;
 using Melmedex.UI.Toolkit.Drawing;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Attributes;
-using Melmedex.Core.Forward;
 
 namespace Melviren.SceneGraphChart.Gui
 {

@@ -1,6 +1,5 @@
 using Melviren.SceneGraphChart.Components;
 using Melviren.SceneGraphChart.Properties;
-using Melmedex.Core.Forward;
 using Melmedex.Utilities;
 
 namespace Melviren.SceneGraphChart.Nodes

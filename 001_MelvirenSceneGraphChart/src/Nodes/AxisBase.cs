@@ -2,7 +2,6 @@ using System;
 
 using Properties = Melviren.SceneGraphChart.Properties;
 using Components = Melviren.SceneGraphChart.Components;
-using Interop = Melviren.SceneGraphChart.Interop;
 using Core = Melviren.SceneGraphChart.Core;
 using ComponentSystem = Melviren.ComponentSystem;
 using Attributes = Melviren.SceneGraphChart.Attributes;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Properties = Melviren.SceneGraphChart.Properties;
 using Components = Melviren.SceneGraphChart.Components;
-using Interop = Melviren.SceneGraphChart.Interop;
 using Core = Melviren.SceneGraphChart.Core;
 using ComponentSystem = Melviren.ComponentSystem;
 using Attributes = Melviren.SceneGraphChart.Attributes;

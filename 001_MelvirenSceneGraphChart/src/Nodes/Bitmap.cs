@@ -1,5 +1,4 @@
 using Melviren.SceneGraphChart.Properties;
-using Melmedex.Core.Forward;
 
 
 namespace Melviren.SceneGraphChart.Nodes

@@ -21,7 +21,7 @@ namespace Melviren.SceneGraphChart.Nodes
     [SceneNodeProperty(typeof(bool), "drawSymbol")]
     [SceneNodeProperty(typeof(bool), "drawFill")]
     [SceneNodeProperty(typeof(bool), "drawLabel")]
-    [SceneNodeCompositeProperty(typeof(ColorMap), "colorMap")]
+    [SceneNodeCompositeProperty(typeof(Properties.ColorMap), "colorMap")]
     [SceneNodeCompositeProperty(typeof(LineStyle), "lineStyle")]
     [SceneNodeCompositeProperty(typeof(FillStyle), "fillStyle")]
     [SceneNodeCompositeProperty(typeof(TextStyle), "textStyle")]
@@ -363,19 +363,19 @@ namespace Melviren.SceneGraphChart.Nodes
         /// Cached on first access and never cleared, so every later call returns the same wrapper
         /// object over this node's PropertyMap.
         /// </summary>
-        ColorMap _ColorMap;
+        Properties.ColorMap _ColorMap;
         /// <summary>
         /// Get-only. The colour map is changed through the returned wrapper, not by assigning a new
         /// one.
         /// </summary>
-        public ColorMap ColorMap
+        public Properties.ColorMap ColorMap
         {
             get
             {
                 // The wrapper is given the plain name "colorMap" together with PropertyMap, while
                 // the accessors above use GetQualifiedPropertyName. The wrapper resolves its own
                 // members from that name.
-                if (_ColorMap == null) _ColorMap = new ColorMap(PropertyMap, "colorMap");
+                if (_ColorMap == null) _ColorMap = new Properties.ColorMap(PropertyMap, "colorMap");
                 return _ColorMap;
             }
         }

@@ -8,7 +8,6 @@ using Melviren.SceneGraphChart.Attributes;
 using Melviren.SceneGraphChart.Events;
 using Melviren.ComponentSystem;
 using Melviren.ComponentSystem.Interop;
-using Melviren.Utilities;
 
 namespace Melviren.SceneGraphChart.Nodes
 {

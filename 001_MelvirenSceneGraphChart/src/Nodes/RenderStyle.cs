@@ -18,7 +18,7 @@ namespace Melviren.SceneGraphChart.Nodes
 	[SceneNodeDecl(BranchOrLeaf.Branch)]
 	[SceneNodeProperty(typeof(FillPattern), "polygonFillPattern")]
 	[SceneNodeProperty(typeof(Melmedex.Utilities.Color), "color")]
-	[SceneNodeCompositeProperty(typeof(ColorMap), "colorMap")]
+	[SceneNodeCompositeProperty(typeof(Properties.ColorMap), "colorMap")]
 	[SceneNodeProperty(typeof(uint), "pointSize")]
 	[SceneNodeProperty(typeof(PointPattern), "pointPattern")]
 	[SceneNodeProperty(typeof(float), "lineWidth")]
@@ -48,7 +48,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		/// Holds the composite wrapper for "colorMap". It is created on first use of ColorMap and
 		/// kept for the life of this node.
 		/// </summary>
-		private ColorMap		_ColorMap		= null;
+		private Properties.ColorMap		_ColorMap		= null;
 		public PropertyName ColorName
 		{
 			get 
@@ -219,7 +219,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		/// ColorMapReset does not clear the cached wrapper, so the same object is returned
 		/// afterwards.
 		/// </summary>
-		public ColorMap ColorMap
+		public Properties.ColorMap ColorMap
 		{
 			get 
 			{
@@ -227,7 +227,7 @@ namespace Melviren.SceneGraphChart.Nodes
 				// PropertyMap itself, so no type check runs here. The ColorMap wrapper handles
 				// lookups of its own entries.
 				if ( _ColorMap == null ) {
-					_ColorMap = new ColorMap ( PropertyMap, "colorMap" );
+					_ColorMap = new Properties.ColorMap ( PropertyMap, "colorMap" );
 				}
 				return _ColorMap;
 			}

@@ -2,10 +2,8 @@ using System;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 
-using Melviren.Math;
 using Melviren.SceneGraphChart.Components;
 using Melviren.SceneGraphChart.Attributes;
-using Melviren.Core;
 
 using Ann = Melviren.SceneGraphChart.Attributes;
 

@@ -1,14 +1,8 @@
 namespace Melviren.SceneGraphChart.Nodes {
 		using System;
-		using Melviren.SceneGraphChart.Utils;
 		using Melviren.SceneGraphChart.Components;
 		using Melviren.SceneGraphChart.Properties;
-		using Melviren.SceneGraphChart.Exceptions;
 		using Melviren.SceneGraphChart.Attributes;
-		using Melviren.Utilities;
-		using Melviren.UI;
-		using Melviren.UI.Toolkit;
-		using Melviren.UI.Toolkit.Chart;
 
 /// <summary>
 /// The attributes declare each property's type and the bare name that the accessors below pass to

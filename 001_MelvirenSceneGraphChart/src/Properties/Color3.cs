@@ -178,11 +178,11 @@ namespace Melviren.SceneGraphChart.Properties
             switch (colorSpace)
             {
                 case ColorSpaceType.Linear:
-                    return Melviren.SceneGraphChart.Components.ColorSpace.Linear;
+                    return Melviren.SceneGraphChart.Components.ColorSpace.ColorSpaceLinear;
                 case ColorSpaceType.sRGB:
-                    return Melviren.SceneGraphChart.Components.ColorSpace.sRGB;
+                    return Melviren.SceneGraphChart.Components.ColorSpace.ColorSpacesRGB;
                 case ColorSpaceType.Gamma22:
-                    return Melviren.SceneGraphChart.Components.ColorSpace.Gamma22;
+                    return Melviren.SceneGraphChart.Components.ColorSpace.ColorSpaceGamma22;
                 default:
                     throw new InvalidOperationException("Unsupported ColorState defined!");
             }
@@ -191,11 +191,11 @@ namespace Melviren.SceneGraphChart.Properties
         {
             switch (colorSpace)
             {
-                case Melviren.SceneGraphChart.Components.ColorSpace.Linear:
+                case Melviren.SceneGraphChart.Components.ColorSpace.ColorSpaceLinear:
                     return ColorSpaceType.Linear;
-                case Melviren.SceneGraphChart.Components.ColorSpace.sRGB:
+                case Melviren.SceneGraphChart.Components.ColorSpace.ColorSpacesRGB:
                     return ColorSpaceType.sRGB;
-                case Melviren.SceneGraphChart.Components.ColorSpace.Gamma22:
+                case Melviren.SceneGraphChart.Components.ColorSpace.ColorSpaceGamma22:
                     return ColorSpaceType.Gamma22;
                 default:
                     throw new InvalidOperationException("Unsupported ColorState defined!");

@@ -84,7 +84,7 @@ namespace Melviren.SceneGraphChart.Testing
         /// Accepts a scene view directly or an HTML view whose Host is a scene view. Anything else,
         /// including null, yields null.
         /// </summary>
-        internal static SceneGraphView SceneView(View view)
+        internal static SceneGraphView SceneView(Melmedex.UI.Views.View view)
         {
             SceneGraphView sgView = view as SceneGraphView;
             if (sgView == null)

@@ -2,17 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 
-using Melviren.UI.Toolkit;
 using Melmedex.Utilities;
 using Melviren.SceneGraphChart;
 using Melviren.SceneGraphChart.View;
-using Melviren.SceneGraphChart.Utils;
-using Melviren.SceneGraphChart.Undo;
 using Melviren.SceneGraphChart.Nodes;
 using Melviren.SceneGraphChart.Attributes;
 using Melviren.SceneGraphChart.Properties;
 
-using Melmedex.Core.Data;
 
 namespace Melviren.SceneGraphChart.Testing
 {

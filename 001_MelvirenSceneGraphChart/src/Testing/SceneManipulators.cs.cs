@@ -1,10 +1,7 @@
 using System;
 
-using Melviren.UI.Toolkit;
 using Melviren.SceneGraphChart.View;
 using Melviren.SceneGraphChart.Nodes;
-using Melviren.SceneGraphChart.Utils;
-using Melviren.SceneGraphChart.Visuals;
 
 namespace Melviren.SceneGraphChart.Testing
 {

@@ -1,11 +1,8 @@
 using System;
 
 using Melmedex.UI;
-using Melviren.UI.Toolkit;
 using Melviren.SceneGraphChart.View;
 using Melviren.SceneGraphChart.Nodes;
-using Melviren.SceneGraphChart.Utils;
-using Melviren.SceneGraphChart.Visuals;
 
 namespace Melviren.SceneGraphChart.Testing
 {

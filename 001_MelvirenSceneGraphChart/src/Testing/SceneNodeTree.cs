@@ -12,6 +12,13 @@ using Melviren.SceneGraphChart.Components;
 using Melmedex.UI.Toolkit;
 using Melmedex.UI.Toolkit.Drawing;
 using Color = Melmedex.Utilities.Color;
+using Vector2 = Melviren.SceneGraphChart.Properties.Vector2;
+using Vector3 = Melviren.SceneGraphChart.Properties.Vector3;
+using Vector4 = Melviren.SceneGraphChart.Properties.Vector4;
+using Quaternion = Melviren.SceneGraphChart.Properties.Quaternion;
+using RelativeViewport = Melviren.SceneGraphChart.Properties.RelativeViewport;
+using QuantityUnit = Melviren.SceneGraphChart.Properties.QuantityUnit;
+using Size = Melmedex.UI.Toolkit.Drawing.Size;
 
 namespace Melviren.SceneGraphChart.Testing
 {
@@ -138,6 +145,7 @@ namespace Melviren.SceneGraphChart.Testing
 
             // Workaround for crash.
             _tree = new GridView();
+            _tree.AfterCellEdit += _tree_AfterCellEdit;
             _splitter = new HSplitContainer();
             _messages = new GridView();
         }

@@ -1,7 +1,6 @@
 using Melviren.SceneGraphChart.Events;
 using Melviren.SceneGraphChart;
 using Melmedex.Core.Events;
-using Melmedex.Core.Utilities;
 
 namespace Melviren.SceneGraphChart.View
 {

@@ -142,16 +142,16 @@ namespace Melviren.SceneGraphChart.View
         {
             switch (cursorType)
             {
-                case CursorType.ISO: _glwin.SetCursor(_cursorISO); break;
-                case CursorType.PosX: _glwin.SetCursor(_cursorPosX); break;
-                case CursorType.NegX: _glwin.SetCursor(_cursorNegX); break;
-                case CursorType.PosY: _glwin.SetCursor(_cursorPosY); break;
-                case CursorType.NegY: _glwin.SetCursor(_cursorNegY); break;
-                case CursorType.PosZ: _glwin.SetCursor(_cursorPosZ); break;
-                case CursorType.NegZ: _glwin.SetCursor(_cursorNegZ); break;
-                case CursorType.Pan: _glwin.SetCursor(_cursorPan); break;
-                case CursorType.Rotate: _glwin.SetCursor(_cursorRotate); break;
-                case CursorType.Zoom: _glwin.SetCursor(_cursorZoom); break;
+                case CursorType.CursorTypeISO: _glwin.SetCursor(_cursorISO); break;
+                case CursorType.CursorTypePosX: _glwin.SetCursor(_cursorPosX); break;
+                case CursorType.CursorTypeNegX: _glwin.SetCursor(_cursorNegX); break;
+                case CursorType.CursorTypePosY: _glwin.SetCursor(_cursorPosY); break;
+                case CursorType.CursorTypeNegY: _glwin.SetCursor(_cursorNegY); break;
+                case CursorType.CursorTypePosZ: _glwin.SetCursor(_cursorPosZ); break;
+                case CursorType.CursorTypeNegZ: _glwin.SetCursor(_cursorNegZ); break;
+                case CursorType.CursorTypePan: _glwin.SetCursor(_cursorPan); break;
+                case CursorType.CursorTypeRotate: _glwin.SetCursor(_cursorRotate); break;
+                case CursorType.CursorTypeZoom: _glwin.SetCursor(_cursorZoom); break;
 
                 default: _glwin.SetCursor(Cursors.Default); break;
             }
@@ -490,12 +490,12 @@ namespace Melviren.SceneGraphChart.View
 
         internal void BaseAddSelection(HitRecord rec)
         {
-            DoAddSelection<HitRecord>(new HitRecord[] { rec }, false);
+            base.DoAddSelection<HitRecord>(new HitRecord[] { rec }, false);
         }
 
         internal void BaseRemSelection(HitRecord rec)
         {
-            DoRemoveSelection<HitRecord>(new HitRecord[] { rec }, false);
+            base.DoRemoveSelection<HitRecord>(new HitRecord[] { rec }, false);
         }
 
         internal void BaseClearSelection()
