@@ -2,7 +2,7 @@
 # Builds everything into out/ and runs the tests; the last line is "N passed, N failed".
 set -eo pipefail
 cd "$(dirname "$0")"
-dotnet build Melviren.SceneGraphChart.slnx -nologo -v q
+dotnet build Melviren.SceneGraphChart.slnx -nologo -v q -clp:NoSummary
 if [ -f out/Melviren.SceneGraphChart.Tests.dll ]; then
   runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
   (cd out && mono "$runner" Melviren.SceneGraphChart.Tests.dll -parallel none -nocolor) | tee out/test.log || true

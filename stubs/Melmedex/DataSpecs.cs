@@ -248,7 +248,10 @@ namespace Melmedex.Core.DataSpecs
             var map = p_value as IDictionary<string, object>;
             if (map == null)
                 return p_value;
-            object result = Activator.CreateInstance(SystemType, true);
+            // A type without a parameterless constructor starts blank and is filled member by member.
+            object result = SystemType.IsValueType || SystemType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(SystemType, true)
+                : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(SystemType);
             MethodInfo rebuild = GetType().GetMethod("SetImmutableDeclaredObjectProperty", new[] { typeof(object), typeof(string), typeof(object) });
             foreach (var kv in map)
             {
