@@ -5,9 +5,12 @@ cd "$(dirname "$0")"
 dotnet build Melviren.SceneGraphChart.slnx -nologo -v q -clp:NoSummary
 if [ -f out/Melviren.SceneGraphChart.Tests.dll ]; then
   runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
-  (cd out && mono "$runner" Melviren.SceneGraphChart.Tests.dll -parallel none -nocolor) | tee out/test.log || true
+  # Mono's notices about the ComImport constructors of the interop assembly are left out.
+  (cd out && mono "$runner" Melviren.SceneGraphChart.Tests.dll -parallel none -noshadow -nocolor 2>&1) \
+    | grep -vE 'cant resolve internal call|out of sync|update one from git|the other too|report this as a bug|broken mono install|other errors or faults|fix your mono install|^$' \
+    | tee out/test.log || true
   total=$(grep -oE 'Total: [0-9]+' out/test.log | tail -1 | grep -oE '[0-9]+')
-  failed=$(grep -oE 'Failed: [0-9]+' out/test.log | tail -1 | grep -oE '[0-9]+')
+  failed=$(( $(grep -oE 'Failed: [0-9]+' out/test.log | tail -1 | grep -oE '[0-9]+' || echo 1) + $(grep -oE 'Errors: [0-9]+' out/test.log | tail -1 | grep -oE '[0-9]+' || echo 0) ))
   echo "$((${total:-0} - ${failed:-0})) passed, ${failed:-0} failed"
   [ -n "$total" ] && [ "${failed:-1}" = 0 ]
 else
