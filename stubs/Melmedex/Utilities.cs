@@ -178,7 +178,7 @@ namespace Melmedex.Utilities
     {
         public static ApplicationConfiguration DefaultConfiguration { get; } = new ApplicationConfiguration();
 
-        public string WorkbenchInstallRootDirectoryPath { get; set; } = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
+        public string WorkbenchInstallRootDirectoryPath { get; set; } = Path.GetDirectoryName(typeof(ApplicationConfiguration).Assembly.Location);
         public bool IsInstallFileLayout { get; set; } = true;
         public string AwpRootEnvironmentVariableValue { get { return Environment.GetEnvironmentVariable("AWP_ROOT"); } }
         public PathExpander PathExpander { get; } = new PathExpander();

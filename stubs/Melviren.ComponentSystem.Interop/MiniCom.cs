@@ -20,6 +20,21 @@ namespace Melviren.ComponentSystem.Interop
         }
 
         /// <summary>
+        /// The server assembly, from beside this one when the application does not find it.
+        /// </summary>
+        static Assembly Server()
+        {
+            try
+            {
+                return Assembly.Load(ServerAssembly);
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+                return Assembly.LoadFrom(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(MiniCom).Assembly.Location), ServerAssembly + ".dll"));
+            }
+        }
+
+        /// <summary>
         /// Returns the IUnknown of a new instance of the class registered for the CLSID of p_type.
         /// </summary>
         public static IntPtr MelvirenCoCreateInstance(Type p_type, IntPtr p_outer)
@@ -28,7 +43,7 @@ namespace Melviren.ComponentSystem.Interop
             Type server = null;
             try
             {
-                server = Assembly.Load(ServerAssembly).GetTypes().FirstOrDefault(t => t.IsClass && !t.IsCOMObject && t.GUID == clsid && t.IsDefined(typeof(GuidAttribute), false));
+                server = Server().GetTypes().FirstOrDefault(t => t.IsClass && !t.IsCOMObject && t.GUID == clsid && t.IsDefined(typeof(GuidAttribute), false));
             }
             catch (Exception e)
             {

@@ -234,10 +234,10 @@ namespace SceneGraphChart.Components.StandIn
 
         public bool IsProperty(string p_name) { return _properties.ContainsKey(p_name); }
 
+        /// <summary>A composite counts as defined when any property of its group is.</summary>
         public void IsPropertyDefined(string p_name, out bool p_defined)
         {
-            Entry entry;
-            p_defined = _properties.TryGetValue(p_name, out entry) && entry.Defined;
+            p_defined = _properties.Any(p => (p.Key == p_name || p.Key.StartsWith(p_name + ".")) && p.Value.Defined);
         }
 
         /// <summary>Clears the property, or every property of the composite of that name.</summary>
