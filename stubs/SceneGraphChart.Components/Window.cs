@@ -14,8 +14,33 @@ using Size = Melviren.SceneGraphChart.Components.Size;
 
 namespace SceneGraphChart.Components.StandIn
 {
+    /// <summary>
+    /// ISceneRenderer as the window serves it: the same IID and slots, without the [Out] on the by-value
+    /// widget handles, for which Mono cannot build a COM-callable wrapper.
+    /// </summary>
+    [ComImport, Guid("e4fa58e5-32fc-45b6-9846-569afca6d7a6"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISceneRendererSlots
+    {
+        [PreserveSig] void RegisterCallbackHandler([In, MarshalAs(UnmanagedType.Interface)] IContextCallback p_callbacks);
+        [PreserveSig] void UnregisterCallbackHandler();
+        [PreserveSig] void RegisterModificationHandler([In, MarshalAs(UnmanagedType.Interface)] IModificationCallback p_callbacks);
+        [PreserveSig] void UnregisterModificationHandler();
+        [PreserveSig] void WatchNodeForDeletion([In, MarshalAs(UnmanagedType.Interface)] INode p_node);
+        [PreserveSig] void RegisterUnitsConverter([In, MarshalAs(UnmanagedType.Interface)] IUnitsConverter p_converter);
+        [PreserveSig] void UnregisterUnitsConverter();
+        [PreserveSig] [return: MarshalAs(UnmanagedType.I1)] bool Bind([In, MarshalAs(UnmanagedType.Interface)] INode p_rootView, [In, MarshalAs(UnmanagedType.Interface)] INode p_sceneCapabilities);
+        [PreserveSig] void BindLocale([In, MarshalAs(UnmanagedType.Interface)] INode p_locale);
+        [PreserveSig] void Unbind();
+        void RegisterRendererFactory([In, MarshalAs(UnmanagedType.Interface)] IBoostSharedPtr p_ptr);
+        [PreserveSig] void RegisterWidget(IntPtr p_ctrl);
+        [PreserveSig] void UnregisterWidget(IntPtr p_ctrl);
+        [PreserveSig] void RefreshWidgetImage(IntPtr p_ctrl, int x, int y, IntPtr p_image);
+        [PreserveSig] void RefreshWidgetZOrder(IntPtr p_zorderlist);
+        void ApplySchema([In, MarshalAs(UnmanagedType.Interface)] ISchema p_schema);
+    }
+
     [Guid("5cee26fb-d23e-4287-857f-3e884bdd3284"), ComVisible(true), ClassInterface(ClassInterfaceType.None)]
-    public class Window : IDevice, ISceneRenderer, IQueryNodePath, IEventHandler, ISelectionSet, IImageWriter
+    public class Window : IDevice, ISceneRendererSlots, IQueryNodePath, IEventHandler, ISelectionSet, IImageWriter
     {
         static readonly List<Window> _windows = new List<Window>();
 
