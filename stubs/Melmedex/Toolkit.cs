@@ -226,14 +226,17 @@ namespace Melmedex.UI.Toolkit
         {
             Owner = owner;
             Visible = true;
+            UIManager.Instance.OpenDialogs.Add(this);
         }
 
+        /// <summary>The user closes the dialog.</summary>
         public void Close()
         {
             var handler = BeforeClose;
             if (handler != null)
                 handler(this, new WindowCloseEventArgs());
             Visible = false;
+            UIManager.Instance.OpenDialogs.Remove(this);
         }
     }
 

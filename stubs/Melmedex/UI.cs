@@ -45,6 +45,9 @@ namespace Melmedex.UI
 
         public MainWindow MainWindow { get; } = new MainWindow();
 
+        /// <summary>The dialogs shown and not closed.</summary>
+        public IList<Dialog> OpenDialogs { get; } = new List<Dialog>();
+
         public Workspace ActiveWorkspace { get; set; }
 
         public Workspace GetActiveWorkspace()

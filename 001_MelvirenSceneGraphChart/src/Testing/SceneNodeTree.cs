@@ -780,7 +780,7 @@ namespace Melviren.SceneGraphChart.Testing
             {
                 // The colour list text is comma-separated, with each colour as four
                 // space-separated bytes.
-                var _split = valueText.Split(',');
+                var _split = valueText.Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries);
                 var _colors = new List<Color>();
                 foreach(var _value in _split)
                 {
