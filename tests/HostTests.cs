@@ -19,15 +19,27 @@ namespace Melviren.SceneGraphChart.Tests
     /// <summary>The host: a UI manager on the test's thread and the add-in loaded as the host loads it.</summary>
     public class Host : IDisposable
     {
+        /// <summary>A development run: the view's debug tooltip falls back to the hit record.</summary>
+        static Host()
+        {
+            Environment.SetEnvironmentVariable("MELMEDEX_FRAMEWORK_DEVELOPMENT", "1");
+        }
+
         public readonly UIManager UI = new UIManager();
         public readonly SceneGraphAddin Addin = new SceneGraphAddin();
 
         public Host(string renderer = "Software", params string[] features)
+            : this(true, renderer, features)
+        {
+        }
+
+        public Host(bool defineGui, string renderer, params string[] features)
         {
             foreach (string feature in features)
                 ApplicationConfiguration.DefaultConfiguration.EnabledFeatures.Add(feature);
             Addin.Load(new AddinLoadContext(new[] { new KeyValuePair<string, string>("Melviren.SceneGraph.UseRenderer", renderer) }));
-            Addin.Load(new GuiDefineContext());
+            if (defineGui)
+                Addin.Load(new GuiDefineContext());
         }
 
         public SceneGraphView OpenView()
@@ -117,6 +129,7 @@ namespace Melviren.SceneGraphChart.Tests
             {
                 var view = new SceneGraphView("locale view", SceneGraphView.CreationFlags.EnableSceneGraphLocale | SceneGraphView.CreationFlags.DisableGeometryShaders);
                 var engine = host.Engine;
+                Assert.True(engine.FormatRequest.software);
                 var root = _factory.Create<Group>("root");
                 view.Bind = root;
                 Assert.Equal(root.UniqueNodeId, (ulong)engine.Root.Id());
@@ -140,7 +153,7 @@ namespace Melviren.SceneGraphChart.Tests
             }
         }
 
-        class Listener : InputEventListener
+        internal class Listener : InputEventListener
         {
             public readonly List<string> Seen = new List<string>();
             public void OnMouseEnter(Melmedex.UI.Toolkit.EventArgs args) { Seen.Add("enter"); }

@@ -266,7 +266,7 @@ namespace SceneGraphChart.Components.StandIn
         }
 
         /// <summary>Sets a value as the engine does, without a change notice (event arguments).</summary>
-        internal void Define(string p_name, string p_kind, object p_value)
+        public void Define(string p_name, string p_kind, object p_value)
         {
             Entry entry = Property(p_name);
             entry.Kind = p_kind;
