@@ -120,8 +120,6 @@ namespace Melmedex.UI.Toolkit
         public IntPtr Handle { get { return _handle; } }
         public Cursor Cursor { get; set; }
         public string ToolTipText { get; set; }
-        public Size Size { get; private set; }
-        public bool Focused { get; private set; }
         public bool IsDisposed { get; private set; }
 
         public void BeginInvoke(Delegate method, params object[] args)
@@ -149,9 +147,9 @@ namespace Melmedex.UI.Toolkit
         public void RaiseKeyUp(KeyEventArgs args) { OnKeyUp(args); }
 
         protected virtual void OnPaint(PaintEventArgs args) { }
-        protected virtual void OnSizeChanged(SizeChangedEventArgs args) { Size = new Size(args.Width, args.Height); }
-        protected virtual void OnGotFocus(EventArgs args) { Focused = true; }
-        protected virtual void OnLostFocus(EventArgs args) { Focused = false; }
+        protected virtual void OnSizeChanged(SizeChangedEventArgs args) { }
+        protected virtual void OnGotFocus(EventArgs args) { }
+        protected virtual void OnLostFocus(EventArgs args) { }
         protected virtual void OnMouseEnter(EventArgs args) { }
         protected virtual void OnMouseLeave(EventArgs args) { }
         protected virtual void OnMouseDown(MouseEventArgs args) { }
@@ -208,7 +206,7 @@ namespace Melmedex.UI.Toolkit
         }
 
         public string Text { get; set; }
-        public new Size Size { get; set; }
+        public Size Size { get; set; }
         public DialogStyle Style { get; set; }
         public DialogStartLocation StartLocation { get; set; }
         public Control Content { get; private set; }
@@ -301,7 +299,6 @@ namespace Melmedex.UI.Toolkit
         }
 
         public int Count { get { return Rows.Count; } }
-        public GridViewRow this[int index] { get { return Rows[index]; } }
 
         public GridViewRow Add(GridViewAutoSizeMode mode)
         {
