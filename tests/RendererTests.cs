@@ -130,16 +130,18 @@ namespace Melviren.SceneGraphChart.Tests
         [Fact]
         public void SchemaReadsColoursAndColourMapsFromImageBlocks()
         {
-            var blocks = new[,] { { System.Drawing.Color.Red, System.Drawing.Color.Lime }, { System.Drawing.Color.Blue, System.Drawing.Color.White } };
+            var gray = System.Drawing.Color.FromArgb(128, 128, 128);
+            var blocks = new[,] { { System.Drawing.Color.Red, System.Drawing.Color.Lime }, { System.Drawing.Color.Blue, gray } };
             string image = Png("schema.png", 128, 128, (x, y) => blocks[y / 64, x / 64]);
-            System.IO.File.WriteAllText(File("labels.txt"), "Color.Red, Color.Green // first row\nColorMap.Heat\n");
+            System.IO.File.WriteAllText(File("labels.txt"), "Color.Red, Color.Green // first row\nColorMap.Heat, Color.Gray\n");
             var schema = new Schema(image, File("labels.txt"));
 
-            Assert.Equal(new Melmedex.Utilities.Color(1f, 0f, 0f, 1f), schema.TryGetColor("Green") == null ? null : schema.TryGetColor("Red"));
+            Assert.Equal(new Melmedex.Utilities.Color(1f, 0f, 0f, 1f), schema.TryGetColor("Red"));
             Assert.Equal(new Melmedex.Utilities.Color(0f, 1f, 0f, 1f), schema.TryGetColor("Green"));
             Assert.Null(schema.TryGetColor("Heat"));
-            Assert.Equal(new[] { new Melmedex.Utilities.Color(0f, 0f, 1f, 1f), new Melmedex.Utilities.Color(1f, 1f, 1f, 1f) }, schema.TryGetColorMap("Heat"));
-            Assert.Equal(0.25f, new Schema(image, File("labels.txt"), 2f).TryGetColor("Green").RedF + 0.25f);
+            Assert.Equal(new[] { new Melmedex.Utilities.Color(0f, 0f, 1f, 1f), new Melmedex.Utilities.Color(128, 128, 128, 255) }, schema.TryGetColorMap("Heat"));
+            // The gamma adjustment raises each channel to its power.
+            Assert.Equal(Math.Pow(128 / 255.0, 2), new Schema(image, File("labels.txt"), 2f).TryGetColor("Gray").RedF, 5);
             Assert.Throws<ArgumentOutOfRangeException>(() => new Schema(image, File("labels.txt"), 0f));
             System.IO.File.WriteAllText(File("wide.txt"), "Color.A, Color.B, Color.C\n");
             Assert.Throws<InvalidOperationException>(() => new Schema(image, File("wide.txt")));
