@@ -37,15 +37,19 @@ namespace Melmedex.Core.Units
             return UnitParser.Default.TryParse(unit, info.UnitType, CultureInfo.InvariantCulture, out value) ? value : null;
         }
 
-        /// <summary>The quantity (preferring the named one) in which both units are known; an unknown unit throws.</summary>
-        static QuantityInfo Find(string fromUnits, string toUnits, string quantity)
+        /// <summary>
+        /// The quantity (preferring the named one) in which both units are known, with the two units parsed in it,
+        /// or null when none knows both; an unknown unit throws.
+        /// </summary>
+        static Tuple<Enum, Enum> Find(string fromUnits, string toUnits, string quantity)
         {
-            var candidates = UnitsNet.Quantity.Infos.Where(i => Parse(i, fromUnits) != null).ToList();
-            if (candidates.Count == 0)
+            var parsed = UnitsNet.Quantity.Infos.Select(i => new { Info = i, From = Parse(i, fromUnits), To = Parse(i, toUnits) }).ToList();
+            if (!parsed.Any(p => p.From != null))
                 throw new ArgumentException(string.Format("Unknown unit {0}.", fromUnits));
-            if (!UnitsNet.Quantity.Infos.Any(i => Parse(i, toUnits) != null))
+            if (!parsed.Any(p => p.To != null))
                 throw new ArgumentException(string.Format("Unknown unit {0}.", toUnits));
-            return candidates.Where(i => Parse(i, toUnits) != null).OrderBy(i => i.Name == quantity ? 0 : 1).FirstOrDefault();
+            return parsed.Where(p => p.From != null && p.To != null).OrderBy(p => p.Info.Name == quantity ? 0 : 1)
+                .Select(p => Tuple.Create(p.From, p.To)).FirstOrDefault();
         }
 
         public static bool AreUnitDimensionsEqual(string fromUnits, string toUnits)
@@ -56,12 +60,11 @@ namespace Melmedex.Core.Units
         /// <summary>to = from * multiplier + offset.</summary>
         public static void GetConversionFactors(string fromUnits, string toUnits, string quantity, out double multiplier, out double offset)
         {
-            QuantityInfo info = Find(fromUnits, toUnits, quantity);
-            if (info == null)
+            Tuple<Enum, Enum> units = Find(fromUnits, toUnits, quantity);
+            if (units == null)
                 throw new ArgumentException(string.Format("{0} cannot be converted to {1}.", fromUnits, toUnits));
-            Enum from = Parse(info, fromUnits), to = Parse(info, toUnits);
-            offset = UnitsNet.Quantity.From(0, from).As(to);
-            multiplier = UnitsNet.Quantity.From(1, from).As(to) - offset;
+            offset = UnitsNet.Quantity.From(0, units.Item1).As(units.Item2);
+            multiplier = UnitsNet.Quantity.From(1, units.Item1).As(units.Item2) - offset;
         }
 
         public static string GetUserUnitForQuantity(string quantity)

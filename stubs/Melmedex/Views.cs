@@ -74,7 +74,10 @@ namespace Melmedex.UI.Views
 
         protected virtual void DoAddSelection<T>(IEnumerable<T> items, bool fireEvent)
         {
-            Items<T>().AddRange(items.Cast<object>().Where(i => !Items<T>().Contains(i)).ToList());
+            List<object> selected = Items<T>();
+            foreach (T item in items)
+                if (!selected.Contains(item))
+                    selected.Add(item);
             SelectionChanged(fireEvent);
         }
 

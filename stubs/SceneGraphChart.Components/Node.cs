@@ -280,19 +280,24 @@ namespace SceneGraphChart.Components.StandIn
             return _properties.TryGetValue(p_name, out entry) && (entry.Kind == null || entry.Kind == p_kind);
         }
 
-        object Read(string p_name, string p_kind)
+        /// <summary>The property, which must hold the kind or none yet.</summary>
+        Entry Typed(string p_name, string p_kind)
         {
             Entry entry = Property(p_name);
-            if (!IsKind(p_name, p_kind))
+            if (entry.Kind != null && entry.Kind != p_kind)
                 throw new InvalidCastException(string.Format("{0} holds {1}, not {2}.", p_name, entry.Kind, p_kind));
+            return entry;
+        }
+
+        object Read(string p_name, string p_kind)
+        {
+            Entry entry = Typed(p_name, p_kind);
             return Out(p_kind, entry.Defined ? entry.Value : Zero(p_kind));
         }
 
         void Write(string p_name, string p_kind, object p_value)
         {
-            Entry entry = Property(p_name);
-            if (!IsKind(p_name, p_kind))
-                throw new InvalidCastException(string.Format("{0} holds {1}, not {2}.", p_name, entry.Kind, p_kind));
+            Entry entry = Typed(p_name, p_kind);
             entry.Kind = p_kind;
             entry.Value = In(p_kind, p_value);
             entry.Defined = true;
