@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melviren.SceneGraphChart.Components;
+using Melviren.SceneGraphChart.View;
 using Melviren.SceneGraphChart.Nodes;
 using Melviren.SceneGraphChart.Properties;
 using Xunit;
@@ -79,6 +80,18 @@ namespace Melviren.SceneGraphChart.Tests
             Assert.False(style.Line.WidthIsDefined);
             Assert.False(style.Line.ColorIsDefined);
             Assert.True(style.Fill.StyleIsDefined);
+
+            // Touching a composite of a bound node notices each property of its group; one without members, none.
+            using (var host = new Host())
+            {
+                host.OpenView().Bind = style;
+                var changes = new Observer(host.UI.EventManager, new ModificationEventFilter().IsMatch);
+                style.FillForceModified();
+                style.TextForceModified();
+                host.UI.ProcessQueue();
+                Assert.Equal(new[] { "fill.base", "fill.color", "fill.style" },
+                             changes.Of<ModificationEvent>().Select(e => e.PropertyName.ToString()).OrderBy(n => n));
+            }
         }
 
         [Fact]

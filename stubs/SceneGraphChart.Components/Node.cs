@@ -14,10 +14,11 @@ using Melviren.SceneGraphChart.Components;
 
 namespace SceneGraphChart.Components.StandIn
 {
-    /// <summary>The names a node type declares: properties with their kind (null: fixed by the first write) and references.</summary>
+    /// <summary>The names a node type declares: properties with their kind (null: fixed by the first write), composites and references.</summary>
     public class NodeSchema
     {
         public readonly Dictionary<string, string> Properties = new Dictionary<string, string>();
+        public readonly HashSet<string> Composites = new HashSet<string>();
         public readonly Dictionary<string, bool> References = new Dictionary<string, bool>();
 
         static readonly Dictionary<int, NodeSchema> _schemas = new Dictionary<int, NodeSchema>();
@@ -67,7 +68,10 @@ namespace SceneGraphChart.Components.StandIn
                 var property = attribute as SceneNodePropertyAttribute;
                 var reference = attribute as SceneNodeReferenceAttribute;
                 if (composite != null)
+                {
+                    Composites.Add(p_prefix + composite.StringName);
                     Declare(composite.PropertyType, p_prefix + composite.StringName + ".");
+                }
                 else if (property != null)
                     Properties[p_prefix + property.StringName] = KindOf(property.PropertyType);
                 else if (reference != null)
@@ -237,13 +241,13 @@ namespace SceneGraphChart.Components.StandIn
         /// <summary>A composite counts as defined when any property of its group is.</summary>
         public void IsPropertyDefined(string p_name, out bool p_defined)
         {
-            p_defined = _properties.Any(p => (p.Key == p_name || p.Key.StartsWith(p_name + ".")) && p.Value.Defined);
+            p_defined = Group(p_name).Any(p => p.Value.Defined);
         }
 
         /// <summary>Clears the property, or every property of the composite of that name.</summary>
         public void ResetProperty(string p_name)
         {
-            foreach (var p in _properties.Where(p => p.Key == p_name || p.Key.StartsWith(p_name + ".")).ToList())
+            foreach (var p in Group(p_name))
             {
                 p.Value.Defined = false;
                 p.Value.Value = null;
@@ -251,10 +255,19 @@ namespace SceneGraphChart.Components.StandIn
             }
         }
 
+        /// <summary>Notices the property, or every property of the composite of that name, as changed.</summary>
         public void TouchProperty(string p_name)
         {
-            Entry entry = Property(p_name);
-            Window.PropertyChanged(this, p_name, entry.Defined ? entry.Value : Zero(entry.Kind));
+            if (!_schema.Composites.Contains(p_name))
+                Property(p_name);
+            foreach (var p in Group(p_name))
+                Window.PropertyChanged(this, p.Key, p.Value.Defined ? p.Value.Value : Zero(p.Value.Kind));
+        }
+
+        /// <summary>The property of that name, or every property of the composite of that name.</summary>
+        List<KeyValuePair<string, Entry>> Group(string p_name)
+        {
+            return _properties.Where(p => p.Key == p_name || p.Key.StartsWith(p_name + ".")).ToList();
         }
 
         Entry Property(string p_name)
