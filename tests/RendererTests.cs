@@ -64,6 +64,11 @@ namespace Melviren.SceneGraphChart.Tests
             Assert.True(query.GetParentPath(paths[0], out parent));
             Assert.True(a == query.GetNodeByPath(parent, _factory));
             Assert.Single(query.GetNodePaths<Node>(a, leaf));
+            // A node whose path only begins with the ancestor's text is not under it.
+            Node tank;
+            do tank = _factory.Create<SimpleObject>(); while (!tank.UniqueNodeId.ToString().StartsWith(a.UniqueNodeId.ToString()));
+            root.Attach(tank);
+            Assert.Empty(query.GetNodePaths<Node>(a, tank));
             Assert.Equal(3, query.GetNodePaths(new Node[] { a, leaf }).Count());
             NodePath top;
             Assert.False(query.GetParentPath(query.GetNodePaths(root).Single(), out top));
@@ -131,9 +136,11 @@ namespace Melviren.SceneGraphChart.Tests
         public void SchemaReadsColoursAndColourMapsFromImageBlocks()
         {
             var gray = System.Drawing.Color.FromArgb(128, 128, 128);
-            var blocks = new[,] { { System.Drawing.Color.Red, System.Drawing.Color.Lime }, { System.Drawing.Color.Blue, gray } };
-            string image = Png("schema.png", 128, 128, (x, y) => blocks[y / 64, x / 64]);
-            System.IO.File.WriteAllText(File("labels.txt"), "Color.Red, Color.Green // first row\nColorMap.Heat, Color.Gray\n");
+            var white = System.Drawing.Color.White;
+            var blocks = new[,] { { System.Drawing.Color.Red, System.Drawing.Color.Lime }, { white, white }, { System.Drawing.Color.Blue, gray } };
+            // The middle row is striped, so it holds no colours; its comment-only line takes up the row and nothing else.
+            string image = Png("schema.png", 128, 192, (x, y) => y / 64 == 1 && x % 2 == 0 ? System.Drawing.Color.Black : blocks[y / 64, x / 64]);
+            System.IO.File.WriteAllText(File("labels.txt"), "Color.Red, Color.Green // first row\n// striped row\nColorMap.Heat, Color.Gray\n");
             var schema = new Schema(image, File("labels.txt"));
 
             Assert.Equal(new Melmedex.Utilities.Color(1f, 0f, 0f, 1f), schema.TryGetColor("Red"));

@@ -107,7 +107,7 @@ public class QueryByNodePath
 	
 	/// <summary>
 	/// T is never used. Every pair of ancestor and node path is tested, so a node path is yielded
-	/// once for each ancestor path that prefixes it.
+	/// once for each ancestor path that it lies under.
 	/// </summary>
 	public IEnumerable<NodePath> GetNodePaths<T>(Node ancestor, Node node)
 	{
@@ -143,11 +143,11 @@ public class QueryByNodePath
 	}
 	
 	/// <summary>
-	/// A pure prefix test: "/A" counts as the ancestor of both "/A/B" and "/AB". Equal strings are
-	/// not ancestors.
+	/// A prefix test up to a separator: "3.1" counts as the ancestor of "3.1.4" but not of "3.14".
+	/// Equal strings are not ancestors.
 	/// </summary>
 	private bool IsAncestorPath(string ancestor, string node) {
-		if(ancestor.Length < node.Length) {
+		if(ancestor.Length < node.Length && node[ancestor.Length] == '.') {
 			int length = ancestor.Length;
 			for(int i = length - 1; i >= 0; i--) {
 				if(ancestor[i] != node[i])

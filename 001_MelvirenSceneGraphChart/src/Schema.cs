@@ -175,16 +175,14 @@ namespace Melviren.SceneGraphChart
                 String str = ifs.ReadLine();
 
                 // split off C++ style comments
-                String[] components = str.Split(new String[] { "//" }, StringSplitOptions.RemoveEmptyEntries);
+                String[] components = str.Split(new String[] { "//" }, StringSplitOptions.None);
                 // A line that holds only a comment, or is empty, still takes up a row, which keeps
                 // label rows lined up with image rows.
-                if (components.Length == 0)
+                if (String.IsNullOrWhiteSpace(components[0]))
                 {
                     row++;
                     continue;
                 }
-                // Splitting on "//" with empty entries removed means a line that starts with a
-                // comment keeps its comment text as components[0].
                 str = components[0];
 
                 // every identifier is comma separated for a given row
