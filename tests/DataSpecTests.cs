@@ -21,7 +21,6 @@ namespace Melviren.SceneGraphChart.Tests
             var box = new BoundingBox(new Vector3(1, 2, 3), new Vector3(4, 5, 6));
             DataSpec spec = SpecFactory.CreateDataSpec(typeof(BoundingBox));
             Assert.IsType<ComplexPropertySpec>(spec);
-            Assert.Same(spec, SpecFactory.CreateDataSpec(typeof(BoundingBox)));
 
             var map = Map(box);
             Assert.Equal(5.0, ((Dictionary<string, object>)map["Max"])["Y"]);

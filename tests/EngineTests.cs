@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Melmedex.Core.Events;
 using Melmedex.UI;
@@ -9,6 +10,7 @@ using Melmedex.UI.Toolkit;
 using Melviren.SceneGraphChart.Events;
 using Melviren.SceneGraphChart.Nodes;
 using Melviren.SceneGraphChart.View;
+using Microsoft.Win32;
 using Xunit;
 using StandIn = SceneGraphChart.Components.StandIn;
 using Vector3 = Melviren.SceneGraphChart.Properties.Vector3;
@@ -150,8 +152,9 @@ namespace Melviren.SceneGraphChart.Tests
                 {
                     other.Control.RaiseMouseUp(new MouseEventArgs(Melmedex.UI.Toolkit.MouseButton.Right, 1, 1));
                     Assert.Null(other.LastContextMenu);
-                    view.Control.RaiseMouseUp(new MouseEventArgs(Melmedex.UI.Toolkit.MouseButton.Right, 2, 2));
-                    Assert.NotNull(view.LastContextMenu);
+                    var plain = new SceneGraphView("plain");
+                    plain.Control.RaiseMouseUp(new MouseEventArgs(Melmedex.UI.Toolkit.MouseButton.Right, 2, 2));
+                    Assert.NotNull(plain.LastContextMenu);
                 }
                 finally
                 {
@@ -271,17 +274,7 @@ namespace Melviren.SceneGraphChart.Tests
             string unit;
             units.GetDisplayUnits("Length", out unit);
             Assert.Equal("m", unit);
-            Melmedex.Core.Units.UnitsManager.UserUnits["Length"] = "mm";
-            try
-            {
-                units.GetDisplayUnits("Length", out unit);
-                Assert.Equal("mm", unit);
-                Assert.True(units.IsConsistentQuantityUnit("Length", "km"));
-            }
-            finally
-            {
-                Melmedex.Core.Units.UnitsManager.UserUnits.Remove("Length");
-            }
+            Assert.True(units.IsConsistentQuantityUnit("Length", "km"));
             Assert.Throws<Exception>(() => units.GetDisplayUnits(" ", out unit));
             Assert.Throws<Exception>(() => units.IsConsistentQuantityUnit("", "m"));
 
@@ -337,9 +330,11 @@ namespace Melviren.SceneGraphChart.Tests
                 CultureInfo culture = Thread.CurrentThread.CurrentCulture;
                 try
                 {
-                    // Mono does not raise SystemEvents.UserPreferenceChanged; the handler's notice is given here.
+                    // Mono does not raise SystemEvents.UserPreferenceChanged; the event goes to the handler the view made.
                     Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-                    ((IUserPreferenceObserver)view).LocaleChanged();
+                    object handler = typeof(SceneGraphView).GetField("_userPreferenceHandler", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                    handler.GetType().GetMethod("SystemEvents_UserPreferencesChanged", BindingFlags.Instance | BindingFlags.NonPublic)
+                           .Invoke(handler, new object[] { null, new UserPreferenceChangedEventArgs(UserPreferenceCategory.Locale) });
                     Assert.Equal("de-DE", view.Locale.Culture);
                     Assert.Equal(',', view.Locale.Preferred.Decimal);
                     Assert.Equal('.', view.Locale.Preferred.Thousands);

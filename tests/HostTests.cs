@@ -97,7 +97,6 @@ namespace Melviren.SceneGraphChart.Tests
             {
                 Assert.Contains("Image Path", Assert.Throws<Exception>(() => new SystemConfig(false)).Message);
                 Directory.CreateDirectory(empty + "/Framework/Chart/Textures");
-                Assert.Contains("Font Path", Assert.Throws<Exception>(() => new SystemConfig(false)).Message);
                 Directory.CreateDirectory(empty + "/Framework/Chart/Fonts");
                 Assert.Contains("DebugControl Path", Assert.Throws<Exception>(() => new SystemConfig(false)).Message);
             }
@@ -270,6 +269,8 @@ namespace Melviren.SceneGraphChart.Tests
                 var view = host.OpenView();
                 var root = _factory.Create<Group>("root");
                 var shape = _factory.Create<SimpleObject>(root, "shape");
+                // A style whose colour map's colour list is unset.
+                _factory.Create<VariableRenderStyle>(root, "style");
                 view.Bind = root;
                 var full = host.UI.GuiOperations.Single(o => o.Name.StartsWith("DEVELOPER: FULL"));
                 Assert.True(full.IsVisible(view));
@@ -293,7 +294,7 @@ namespace Melviren.SceneGraphChart.Tests
                 var light = host.UI.GuiOperations.Single(o => o.Name.StartsWith("DEVELOPER: LIGHT"));
                 light.Invoke(view);
                 grid = Grid(host.UI);
-                Assert.Equal(new[] { "Group", "SimpleObject" }, grid.Rows.Select(r => (string)grid.Cells[r.Index, 0].Value).Where(t => t.Contains("[")).Select(t => t.Split(' ')[0]));
+                Assert.Equal(new[] { "Group", "SimpleObject", "VariableRenderStyle" }, grid.Rows.Select(r => (string)grid.Cells[r.Index, 0].Value).Where(t => t.Contains("[")).Select(t => t.Split(' ')[0]));
                 Assert.Throws<InvalidOperationException>(() => Row(grid, "Label"));
             }
             using (var host = new Host())

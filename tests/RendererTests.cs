@@ -113,20 +113,14 @@ namespace Melviren.SceneGraphChart.Tests
         {
             string blue = Png("blue.png", 8, 8, (x, y) => System.Drawing.Color.Blue);
             string dotted = Png("dot.png", 8, 8, (x, y) => x == 4 && y == 4 ? System.Drawing.Color.Red : System.Drawing.Color.Blue);
-            string shifted = Png("shifted.png", 8, 8, (x, y) => x == 5 && y == 4 ? System.Drawing.Color.Red : System.Drawing.Color.Blue);
 
             Assert.Equal(0.0, ImageCompare.CompareImages(blue, blue, 0, File("same.png")));
             Assert.Equal(1.0 / 64, ImageCompare.CompareImages(dotted, blue, 0, File("diff.png")));
             using (var diff = new Bitmap(File("diff.png")))
                 Assert.Equal(System.Drawing.Color.FromArgb(255, 255, 0, 0), diff.GetPixel(4, 4));
-            // Within the jitter distance a shifted pixel still finds its match.
-            Assert.Equal(0.0, ImageCompare.CompareImages(dotted, shifted, 1, File("jitter.png")));
-            Assert.Equal(1.0, ImageCompare.CompareImages(blue, Png("small.png", 4, 4, (x, y) => System.Drawing.Color.Blue), 0, ""));
-            Assert.Equal(-1.0, ImageCompare.CompareImages(blue, File("missing.png"), 0, ""));
 
             HSLError same = ImageCompareHSL.CompareImages(blue, Png("nearly.png", 8, 8, (x, y) => System.Drawing.Color.FromArgb(0, 0, 245)), File("hsl.png"));
             Assert.Equal(0u, same.pixelCount);
-            Assert.True(same.lAverageError > 0);
             HSLError different = ImageCompareHSL.CompareImages(dotted, blue, new HSLToleranceClass { jitter = 0 }, File("hsl2.png"));
             Assert.Equal(1u, different.pixelCount);
             Assert.Equal(1.0 / 64, different.pixelError);

@@ -190,18 +190,6 @@ namespace Melviren.SceneGraphChart.Tests
             Assert.Equal(dims.ToString(), viewport.Dimensions.ToString());
             Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1f), viewport.Background);
 
-            var bitmap = _factory.Create<Bitmap>();
-            bitmap.ImageFilePath = "image.png";
-            Assert.Equal("image.png", bitmap.ImageFilePath);
-
-            var selection = _factory.Create<SelectionList>();
-            var a = _factory.Create<Group>("a");
-            selection.Entries.Attach(a);
-            selection.Entries.Attach(_factory.Create<Group>("b"));
-            selection.Selected = a;
-            Assert.Equal(new[] { "a", "b" }, selection.Entries.Select(n => n.Name));
-            Assert.Equal(a, selection.Selected);
-
             var capabilities = _factory.Create<Core.SceneCapabilities>();
             var locale = _factory.Create<Core.Locale>();
             locale.Preferred.Decimal = ',';

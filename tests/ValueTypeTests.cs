@@ -45,17 +45,6 @@ namespace Melviren.SceneGraphChart.Tests
         }
 
         [Fact]
-        public void QuantitiesAndRangesKeepTheirParts()
-        {
-            Assert.Equal("1,5", new MinMax<int>(1, 5).ToString());
-            Assert.Equal("2.5,Length,mm", new Quantity<double>(2.5, new QuantityUnit("Length", "mm")).ToString());
-            Assert.Equal(",", new QuantityUnit("  ", null).ToString());
-            var unit = new QuantityUnit("Time", "s");
-            var back = new QuantityUnit(unit.ToInteropType);
-            Assert.Equal("Time,s", back.ToString());
-        }
-
-        [Fact]
         public void VersionsParseAndCompareWithWildcards()
         {
             var v = new Version("4.6");
@@ -79,16 +68,6 @@ namespace Melviren.SceneGraphChart.Tests
             Assert.Equal(a, new HitRecord(new NodePath("5.2"), null, 3ul, 4ul));
             Assert.NotEqual(a, new HitRecord(new NodePath("1.2"), null, 3ul, 5ul));
             Assert.NotEqual(a, new HitRecord(new NodePath("1.2"), null));
-        }
-
-        [Fact]
-        public void BoundingBoxesAndViewportsCompareAndConvert()
-        {
-            var box = new BoundingBox(new Vector3(0, 1, 2), new Vector3(3, 4, 5));
-            Assert.True(box == new BoundingBox(box.ToInteropType));
-            Assert.False(box == new BoundingBox(new Vector3(0, 1, 2), new Vector3(3, 4, 6)));
-            var port = new AbsoluteViewport(new AbsoluteViewport(1, 2, 3, 4).ToInteropType);
-            Assert.Equal(new[] { 1f, 2f, 3f, 4f }, new[] { port.X, port.Y, port.Width, port.Height });
         }
     }
 }

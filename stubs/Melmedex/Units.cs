@@ -1,7 +1,6 @@
 // Stand-in for the Melmedex host application: units. Conversions come from the UnitsNet package; the user's
-// unit for each quantity is the stand-in's own setting (UserUnits), else the quantity's base unit.
+// unit for each quantity is the quantity's base unit.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnitsNet;
@@ -28,9 +27,6 @@ namespace Melmedex.Core.Units
 
     public static class UnitsManager
     {
-        /// <summary>The user's preferred unit per quantity name, e.g. "Length" → "mm".</summary>
-        public static readonly Dictionary<string, string> UserUnits = new Dictionary<string, string>();
-
         static Enum Parse(QuantityInfo info, string unit)
         {
             Enum value;
@@ -69,9 +65,6 @@ namespace Melmedex.Core.Units
 
         public static string GetUserUnitForQuantity(string quantity)
         {
-            string unit;
-            if (UserUnits.TryGetValue(quantity, out unit))
-                return unit;
             QuantityInfo info = UnitsNet.Quantity.Infos.FirstOrDefault(i => i.Name == quantity);
             if (info == null)
                 throw new ArgumentException(string.Format("Unknown quantity {0}.", quantity));
