@@ -114,13 +114,11 @@ namespace Melmedex.Core.Events
         public StandardMessageEvent(MessageType type, string title, string source, string message, object data, string details, object context, MessageType severity)
             : base(title, "Message", source)
         {
-            Type = type; Message = message; Details = details; Severity = severity;
+            Type = type; Message = message;
         }
 
         public MessageType Type { get; private set; }
         public string Message { get; private set; }
-        public string Details { get; private set; }
-        public MessageType Severity { get; private set; }
     }
 }
 

@@ -210,8 +210,6 @@ namespace Melmedex.UI.Toolkit
         public DialogStyle Style { get; set; }
         public DialogStartLocation StartLocation { get; set; }
         public Control Content { get; private set; }
-        public Control Owner { get; private set; }
-        public bool Visible { get; private set; }
 
         public event EventHandler<WindowCloseEventArgs> BeforeClose;
 
@@ -222,8 +220,6 @@ namespace Melmedex.UI.Toolkit
 
         public void Show(Control owner)
         {
-            Owner = owner;
-            Visible = true;
             UIManager.Instance.OpenDialogs.Add(this);
         }
 
@@ -233,7 +229,6 @@ namespace Melmedex.UI.Toolkit
             var handler = BeforeClose;
             if (handler != null)
                 handler(this, new WindowCloseEventArgs());
-            Visible = false;
             UIManager.Instance.OpenDialogs.Remove(this);
         }
     }
@@ -242,10 +237,9 @@ namespace Melmedex.UI.Toolkit
     {
         public float SplitPercent { get; set; }
         public Control Panel1 { get; private set; }
-        public Control Panel2 { get; private set; }
 
         public void SetPanel1(Control control, bool fill) { Panel1 = control; }
-        public void SetPanel2(Control control, bool fill) { Panel2 = control; }
+        public void SetPanel2(Control control, bool fill) { }
     }
 
     public enum GridViewAutoSizeMode { None, Updated, Fill }
@@ -283,9 +277,8 @@ namespace Melmedex.UI.Toolkit
 
         public GridViewRow Header { get; private set; }
         public List<GridViewRow> Children { get; } = new List<GridViewRow>();
-        public bool Collapsed { get; private set; }
 
-        public void Collapse() { Collapsed = true; }
+        public void Collapse() { }
     }
 
     public class GridViewRowCollection : IEnumerable<GridViewRow>
@@ -459,13 +452,10 @@ namespace Melmedex.UI.Toolkit
 
     public class GridViewDropDownCell : GridViewCell
     {
-        private readonly List<string> _items = new List<string>();
-
         public GridViewDropDownCell(string text) { Text = text; }
 
         public string Text { get; set; }
-        public IList<string> Items { get { return _items; } }
-        public void AddItems(string[] items) { _items.AddRange(items); }
+        public void AddItems(string[] items) { }
         public override object Value { get { return Text; } set { Text = Convert.ToString(value); } }
     }
 
@@ -473,12 +463,8 @@ namespace Melmedex.UI.Toolkit
     {
         public GridViewColourDropDown(int slotCount, Dialog owner)
         {
-            SlotCount = slotCount;
-            Owner = owner;
         }
 
-        public int SlotCount { get; private set; }
-        public Dialog Owner { get; private set; }
         public string Text { get; set; }
         public bool AutoApply { get; set; }
         public IEnumerable<Color> Colors { get; set; }
@@ -557,7 +543,7 @@ namespace Melmedex.UI.Dialogs
             Console.WriteLine("Save Image As (folder {0})", initialFolder);
             Console.Write("File: ");
             string name = Console.ReadLine();
-            if (name == null)
+            if (string.IsNullOrWhiteSpace(name))
                 return DialogResult.Cancel;
             Console.Write("Size (width height) [640 480]: ");
             string sizeText = Console.ReadLine();

@@ -267,11 +267,9 @@ namespace Melmedex.UI
             : base("Transient Selection Changed", "UI", view.Name)
         {
             View = view;
-            Item = item;
         }
 
         public View View { get; private set; }
-        public T Item { get; private set; }
     }
 
     public class UITransientSelectionClearEvent : StandardEvent, IUITransientSelectionEvent
@@ -315,10 +313,8 @@ namespace Melmedex.UI.Attributes
     {
         public VisibilityAttribute(AttributeOptions options)
         {
-            Options = options;
         }
 
-        public AttributeOptions Options { get; private set; }
         public string Feature { get; set; }
     }
 
@@ -335,10 +331,8 @@ namespace Melmedex.UI.Attributes
         public RegisterViewAttribute(string name, ViewCategory category)
         {
             Name = name;
-            Category = category;
         }
 
         public string Name { get; private set; }
-        public ViewCategory Category { get; private set; }
     }
 }

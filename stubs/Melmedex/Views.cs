@@ -31,7 +31,6 @@ namespace Melmedex.UI.Views
         }
 
         public string Name { get; private set; }
-        public string TabText { get { return _tabText; } }
         public virtual string ViewMenuText { get { return Name; } }
         public Control Control { get; set; }
         public Workspace Workspace { get; internal set; }
@@ -55,7 +54,6 @@ namespace Melmedex.UI.Views
         // The host's selection calls; each goes through the overridable hook.
         public void AddSelection<T>(IEnumerable<T> items, bool fireEvent = true) { DoAddSelection(items, fireEvent); }
         public void RemoveSelection<T>(IEnumerable<T> items, bool fireEvent = true) { DoRemoveSelection(items, fireEvent); }
-        public void RemoveSelection<T>(bool fireEvent = true) { DoRemoveSelection<T>(fireEvent); }
         public void SetSelection<T>(IEnumerable<T> items) { DoSetSelection(items); }
         public void ClearSelection(bool fireEvent = true) { DoClearSelection(fireEvent); }
 

@@ -44,11 +44,6 @@ namespace SceneGraphChart.Components.StandIn
         public SceneEventArgsFactory() : base(200) { }
     }
 
-    [Guid("0338aa75-e8cb-46ec-ba45-916e5f75af35"), ComVisible(true), ClassInterface(ClassInterfaceType.None)]
-    public class ModelNodeQueued
-    {
-    }
-
     /// <summary>The payload of a property change: the value in its interop form. The C casts read it here.</summary>
     [Guid("d6ab9ab3-764e-49a8-82f3-3e9c9e7ce4b0"), ComVisible(true), ClassInterface(ClassInterfaceType.None)]
     public class BoostSharedPtr : IBoostSharedPtr

@@ -163,9 +163,7 @@ namespace SceneGraphChart.Components.StandIn
         public int TypeId() { return _typeId; }
         public string Name { get; set; }
         public uint UserTag { get; set; }
-        public bool Touched { get; private set; }
-
-        public void TouchNode() { Touched = true; }
+        public void TouchNode() { }
 
         public void Attach(INode p_node)
         {

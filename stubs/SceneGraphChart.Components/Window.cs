@@ -66,8 +66,6 @@ namespace SceneGraphChart.Components.StandIn
         public static IList<Window> Windows { get { lock (_windows) return _windows.ToList(); } }
 
         public DeviceFormatRequest FormatRequest { get; private set; }
-        public bool IsInitialized { get; private set; }
-        public Size FrameSize { get; private set; }
         public IContextCallback ContextCallback { get; private set; }
         public IModificationCallback ModificationCallback { get; private set; }
         public IUnitsConverter UnitsConverter { get; private set; }
@@ -77,7 +75,6 @@ namespace SceneGraphChart.Components.StandIn
         public Node Root { get; private set; }
         public Node Capabilities { get; private set; }
         public Node Locale { get; private set; }
-        public List<IntPtr> Widgets { get; } = new List<IntPtr>();
         public HashSet<Node> Watched { get; } = new HashSet<Node>();
         public List<SelectionEntry> Selection { get; } = new List<SelectionEntry>();
 
@@ -89,11 +86,10 @@ namespace SceneGraphChart.Components.StandIn
         public bool InitializeFormat(DeviceFormatRequest p_formatRequest)
         {
             FormatRequest = p_formatRequest;
-            FrameSize = p_formatRequest.initialSize;
             return true;
         }
 
-        public bool Initialize() { return IsInitialized = true; }
+        public bool Initialize() { return true; }
         public void GetDeviceVendor(out DeviceVendor p_value) { p_value = DeviceVendor.DeviceVendorMESA; }
 
         public void GetDeviceVersion(DeviceVersionId p_versionId, out DeviceVersion p_value)
@@ -119,7 +115,6 @@ namespace SceneGraphChart.Components.StandIn
 
         public void Uninitialize()
         {
-            IsInitialized = false;
             lock (_windows)
                 _windows.Remove(this);
         }
@@ -153,8 +148,8 @@ namespace SceneGraphChart.Components.StandIn
         }
 
         public void RegisterRendererFactory(IBoostSharedPtr p_ptr) { RendererFactory = p_ptr; }
-        public void RegisterWidget(IntPtr p_ctrl) { Widgets.Add(p_ctrl); }
-        public void UnregisterWidget(IntPtr p_ctrl) { Widgets.Remove(p_ctrl); }
+        public void RegisterWidget(IntPtr p_ctrl) { }
+        public void UnregisterWidget(IntPtr p_ctrl) { }
         public void RefreshWidgetImage(IntPtr p_ctrl, int x, int y, IntPtr p_image) { }
         public void RefreshWidgetZOrder(IntPtr p_zorderlist) { }
         public void ApplySchema(ISchema p_schema) { Schema = p_schema; }
@@ -241,7 +236,6 @@ namespace SceneGraphChart.Components.StandIn
 
         public bool OnResize(Size p_size)
         {
-            FrameSize = p_size;
             return Take(string.Format("Resize {0}x{1}", p_size.width, p_size.height));
         }
 
