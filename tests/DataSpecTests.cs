@@ -26,6 +26,7 @@ namespace Melviren.SceneGraphChart.Tests
             Assert.Equal(5.0, ((Dictionary<string, object>)map["Max"])["Y"]);
             var back = (BoundingBox)spec.ConvertFromImplementationType(map);
             Assert.True(back == box);
+            Assert.Null(spec.ConvertToImplementationType(null, null));
 
             var colour = (Color4)SpecFactory.CreateDataSpec(typeof(Color4)).ConvertFromImplementationType(Map(new Color4(ColorSpaceType.sRGB, 0.1, 0.2, 0.3, 0.4)));
             Assert.Equal(ColorSpaceType.sRGB, colour.Space);
@@ -48,6 +49,24 @@ namespace Melviren.SceneGraphChart.Tests
             var box = (BoundingBox)boxSpec.SetImmutableDeclaredObjectProperty(new BoundingBox(new Vector3(1, 2, 3), new Vector3(4, 5, 6)), "Min.Z", 9.0);
             Assert.Equal(new Vector3(1, 2, 9), box.Min);
             Assert.Throws<MemberNotFoundException>(() => spec.SetImmutableDeclaredObjectProperty(before, "Hue", 1.0));
+
+            // A mutable member is changed in place and kept in the rebuilt instance.
+            var holder = (Holder)((ComplexPropertySpec)SpecFactory.CreateDataSpec(typeof(Holder))).SetImmutableDeclaredObjectProperty(new Holder(new Box()), "Inner.Size", 2.0);
+            Assert.Equal(2.0, holder.Inner.Size);
+        }
+
+        [ComplexPropertySpec]
+        public class Box
+        {
+            [Spec] public double Size { get; set; }
+        }
+
+        [ComplexPropertySpec]
+        public class Holder
+        {
+            [ImmutableTypeConstructor("Inner")]
+            public Holder(Box inner) { Inner = inner; }
+            [Spec] public Box Inner { get; }
         }
 
         [Fact]
@@ -61,6 +80,7 @@ namespace Melviren.SceneGraphChart.Tests
             Assert.Throws<FormatException>(() => spec.ConvertToImplementationType(new List<double> { 1, 2 }, null));
             Assert.Equal(new Vector3(7, 8, 9), spec.ConvertFromImplementationType(spec.ConvertToImplementationType(new[] { 7, 8, 9 }, null)));
             Assert.Throws<InvalidOperationException>(() => spec.SetObjectMemberValue(new Vector3(), "X", 1.0, PropertyInclusionMode.All));
+            Assert.Equal(new Vector3(0, 2, 0), spec.SetImmutableDeclaredObjectProperty(null, "Y", 2.0));
         }
 
         [VectorSpec(typeof(double))]
@@ -94,6 +114,7 @@ namespace Melviren.SceneGraphChart.Tests
             var back = (Quantity<double>)spec.ConvertFromImplementationType(core);
             Assert.Equal("3.5,,m", back.ToString());
             Assert.Throws<FormatException>(() => spec.ConvertFromImplementationType("3.5 m"));
+            Assert.Equal(1.5, ((Melmedex.Core.Units.Quantity)new QuantitySpec<Quantity<float>>().ConvertToImplementationType(new Quantity<float>(1.5f, "Length", "m"), null)).Value);
             Assert.Throws<NotSupportedException>(() => new QuantitySpec<Quantity<List<int>>>());
         }
     }

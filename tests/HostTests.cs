@@ -71,6 +71,8 @@ namespace Melviren.SceneGraphChart.Tests
                 Assert.True(StandIn.Engine.Configuration.UseSoftwareGL());
                 Assert.NotNull(StandIn.Engine.ErrorHandler);
                 Assert.NotNull(StandIn.Engine.ControlFactory);
+                ControlFactory.Unregister();
+                Assert.Null(StandIn.Engine.ControlFactory);
                 Assert.Equal(typeof(SceneGraphView), host.UI.RegisteredViews["GraphScene"]);
                 Assert.Contains("Save Image As...", host.UI.GuiOperations.Select(o => o.Name));
                 Assert.Contains("CoreAddins/SceneGraphChart", Melmedex.Core.Locale.TranslationFile.Loaded);

@@ -164,7 +164,8 @@ namespace Melviren.SceneGraphChart.Tests
             public override void DoCompositeEnd() { }
             public override void DoUnmanagedProperty(string name, Type valueType, ResetPropertyValue resetter, IsPropertyDefined isdefined) { Seen.Add("unmanaged " + name); }
             public override void DoProperty(string name, Type valueType, GetPropertyValue getter, SetPropertyValue setter, ResetPropertyValue resetter, IsPropertyDefined isdefined) { Seen.Add("property " + name + "=" + getter()); }
-            public override void DoReference(string name, Type refType, GetPropertyValue getter, SetPropertyValue setter) { Seen.Add("reference " + name); }
+            public readonly Dictionary<string, SetPropertyValue> ReferenceSetters = new Dictionary<string, SetPropertyValue>();
+            public override void DoReference(string name, Type refType, GetPropertyValue getter, SetPropertyValue setter) { Seen.Add("reference " + name); ReferenceSetters[name] = setter; }
             public override void DoReferenceList(string name, Type valueType, EditReferenceList attacher, EditReferenceList detacher, ClearReferenceList clearRefList, GetReferenceList getRefList) { Seen.Add("list " + name + "=" + getRefList().Count()); }
         }
 
@@ -183,6 +184,10 @@ namespace Melviren.SceneGraphChart.Tests
             Assert.Contains("property Width=3", first.Seen);
             Assert.Contains("reference AxisLeft", first.Seen);
             Assert.Contains("list Variables=1", first.Seen);
+            // A reference typed as a base node type takes a derived node.
+            var axis = _factory.Create<AxisContinuous>("axis");
+            first.ReferenceSetters["AxisLeft"](axis);
+            Assert.Equal(axis.UniqueNodeId, chart.AxisLeft.UniqueNodeId);
 
             var root = _factory.Create<Group>("root");
             var inner = _factory.Create<Group>(root, "inner");

@@ -19,7 +19,8 @@ namespace Melviren.SceneGraphChart.Tests
             Assert.Equal(Math.Pow(0.5, 2.2), linear.Red, 12);
             Assert.Equal(ColorSpaceType.Linear, linear.Space);
             Assert.Equal(0.5, linear.ConvertTo(ColorSpaceType.sRGB).Red, 12);
-            Assert.Equal(Math.Pow(0.5, 1 / 2.2), ColorSpace.ToLinear(ColorSpaceType.Gamma22, 0.5), 12);
+            Assert.Equal(Math.Pow(0.5, 2.2), new Color3(ColorSpaceType.Gamma22, 0.5, 0, 0).ConvertTo(ColorSpaceType.Linear).Red, 12);
+            Assert.Equal(0.5, linear.ConvertTo(ColorSpaceType.Gamma22).Red, 12);
             // The interop form carries the colour space both ways.
             var round = Color4.MelvirenColor4toColor4(new Color4(ColorSpaceType.Gamma22, 0.25, 0.5, 0.75, 1).ToMelvirenColor4());
             Assert.Equal(ColorSpaceType.Gamma22, round.Space);
@@ -42,6 +43,8 @@ namespace Melviren.SceneGraphChart.Tests
             Assert.True(translation * Matrix4.Identity() == translation);
             Assert.True(Matrix4.MelvirenMatrix4toMatrix4(translation.ToMelvirenMatrix4()) == translation);
             Assert.False(translation == rotation);
+            Assert.False(translation == null);
+            Assert.True(null != translation);
         }
 
         [Fact]
@@ -53,6 +56,7 @@ namespace Melviren.SceneGraphChart.Tests
             Assert.Equal(-1, new Version("3.3.1").CompareTo(new Version("3.10")));
             Assert.Equal(1, new Version(4).CompareTo(new Version("3.*.9")));
             Assert.Equal(0, Version.Any.CompareTo(new Version("1.2.3")));
+            Assert.False(v.Equals(null));
             Assert.Throws<ArgumentException>(() => new Version("1.2.3.4"));
             Assert.Throws<ArgumentException>(() => new Version("1.x"));
             Assert.Throws<ArgumentException>(() => new Version(""));

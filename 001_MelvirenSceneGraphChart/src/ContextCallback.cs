@@ -100,7 +100,7 @@ namespace Melviren.SceneGraphChart
     {
       try {
         var rec = GenerateHitRecord(p_path, p_node, p_hasSubordinate, p_subordinate, p_hasContext, p_context, p_hasLoc, p_location);
-        _pendingSelection.Add(new Melmedex.Utilities.Pair<HitRecord, SelectionChange>(rec, SelectionChange.Add));
+        lock(_pendingLock) _pendingSelection.Add(new Melmedex.Utilities.Pair<HitRecord, SelectionChange>(rec, SelectionChange.Add));
         if(0 == System.Threading.Interlocked.Read(ref _selectionBlocks)) {
           DispatchPendingSelection();
         }
@@ -124,7 +124,7 @@ namespace Melviren.SceneGraphChart
     {
       try {
         var rec = GenerateHitRecord(p_path, p_node, p_hasSubordinate, p_subordinate, p_hasContext, p_context, p_hasLoc, p_location);
-        _pendingSelection.Add(new Melmedex.Utilities.Pair<HitRecord, SelectionChange>(rec, SelectionChange.Remove));
+        lock(_pendingLock) _pendingSelection.Add(new Melmedex.Utilities.Pair<HitRecord, SelectionChange>(rec, SelectionChange.Remove));
         if(0 == System.Threading.Interlocked.Read(ref _selectionBlocks)) {
           DispatchPendingSelection();
         }
@@ -141,8 +141,10 @@ namespace Melviren.SceneGraphChart
     public void SelectionClear()
     {
       try {
-        _pendingSelection.Clear();
-        _pendingSelection.Add(new Melmedex.Utilities.Pair<HitRecord, SelectionChange>(null, SelectionChange.Clear));
+        lock(_pendingLock) {
+          _pendingSelection.Clear();
+          _pendingSelection.Add(new Melmedex.Utilities.Pair<HitRecord, SelectionChange>(null, SelectionChange.Clear));
+        }
         if(0 == System.Threading.Interlocked.Read(ref _selectionBlocks)) {
           DispatchPendingSelection();
         }
@@ -160,10 +162,13 @@ namespace Melviren.SceneGraphChart
     /// </summary>
     private void DispatchPendingSelection()
     {
-      if(0 == _pendingSelection.Count)
-        return;
-      var pending = _pendingSelection;
-      _pendingSelection = new List<Melmedex.Utilities.Pair<HitRecord, SelectionChange>>();
+      List<Melmedex.Utilities.Pair<HitRecord, SelectionChange>> pending;
+      lock(_pendingLock) {
+        if(0 == _pendingSelection.Count)
+          return;
+        pending = _pendingSelection;
+        _pendingSelection = new List<Melmedex.Utilities.Pair<HitRecord, SelectionChange>>();
+      }
 
       // With no UI manager or event manager, the swapped-out batch is discarded, not requeued.
       if(null == Melmedex.UI.UIManager.Instance || null == Melmedex.UI.UIManager.Instance.EventManager) {
@@ -222,5 +227,6 @@ namespace Melviren.SceneGraphChart
     /// </summary>
     private long _selectionBlocks=0; //When nonzero, don't dispatch pending selection.
     private List<Melmedex.Utilities.Pair<HitRecord, SelectionChange>> _pendingSelection = new List<Melmedex.Utilities.Pair<HitRecord, SelectionChange>>();
+    private readonly object _pendingLock = new object();
   }
 }

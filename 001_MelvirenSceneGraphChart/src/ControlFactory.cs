@@ -18,9 +18,8 @@ namespace Melviren.SceneGraphChart
 
     internal static void Unregister()
     {
-      // Registering IntPtr.Zero marshals as a null interface, which removes the factory from the
-      // engine.
-      Melviren_SceneGraph_RegisterControlFactory(IntPtr.Zero);
+      // Registering null marshals as a null interface, which removes the factory from the engine.
+      Melviren_SceneGraph_RegisterControlFactory(null);
     }
 
     public void CreateTopLevelControl(Melviren.SceneGraphChart.Components.IDevice p_device, Melviren.SceneGraphChart.Components.Size p_size)

@@ -247,7 +247,7 @@ namespace Melviren.SceneGraphChart.DataSpecs
         {
             // Values of the declared type are broken down into a dictionary of member name to
             // converted value. Any other value falls through to the base conversion.
-            if (SystemType.IsAssignableFrom(p_value.GetType()))
+            if (p_value != null && SystemType.IsAssignableFrom(p_value.GetType()))
             {
                 var deconstructedValue = new Dictionary<string, object>();
                 foreach (var m in GetMembers())
@@ -414,6 +414,7 @@ namespace Melviren.SceneGraphChart.DataSpecs
                     {
                         newObj = existingObj;
                         mbr.SetObjectMemberValueIncludingPersistentOnly(newObj, partSancestors, p_propertyValue);
+                        knownProperty = true;
                     }
                 }
                 else

@@ -382,7 +382,7 @@ namespace Melviren.SceneGraphChart.DataSpecs
         public override object ConvertToImplementationType(object p_value, IExecutionContext p_context)
         {
             // Check to see if the value is already in Impl type, we can skip coercion step if it is.
-            if (SystemType.IsAssignableFrom(p_value.GetType()))
+            if (p_value != null && SystemType.IsAssignableFrom(p_value.GetType()))
             {
                 // An instance of the declared type is read member by member into a name-to-value
                 // map.
@@ -565,8 +565,9 @@ namespace Melviren.SceneGraphChart.DataSpecs
         public object SetImmutableDeclaredObjectProperty(object p_declaredObject, string p_memberPath, object p_propertyValue)
         {
             // Passes a null context. Only the first path segment is used; any remaining path is
-            // ignored.
-            var dict = ConvertToImplementationType(p_declaredObject, null) as Dictionary<string, object>;
+            // ignored. A null declared object starts from default elements.
+            var dict = ConvertToImplementationType(p_declaredObject, null) as Dictionary<string, object>
+                ?? _elements.Keys.ToDictionary(k => k, k => (object)default(VectorElementType));
             string fieldName = null;
             string remainingPath = null;
 

@@ -42,9 +42,9 @@ namespace Melviren.SceneGraphChart.DataSpecs
                 // exact declared type.
                 if (valueType.IsGenericType && (valueType.GetGenericTypeDefinition() == QuantityGenericType))
                 {
-                    // These casts require that Value reads as a double and Unit as a string, or an
+                    // Value must convert to a double and Unit read as a string, or an
                     // InvalidCastException is thrown.
-                    double val = (double)InvokeGetMember(declType, p_value, "Value");
+                    double val = Convert.ToDouble(InvokeGetMember(declType, p_value, "Value"));
                     string unit = (string)InvokeGetMember(declType, p_value, "Unit");
                     var retval = new Melmedex.Core.Units.Quantity(val, unit);
                     return retval;

@@ -183,13 +183,13 @@ namespace Melviren.SceneGraphChart.Device
             {
                 return true;
             }
-            // Any is equal to every version, even though Any.Equals(x) compares by wildcards. An
-            // obj of null that is not Any throws NullReferenceException at the GetType call.
+            // Any is equal to every version, even though Any.Equals(x) compares by wildcards. A
+            // null obj is equal to no version.
             if (ReferenceEquals(obj, Any))
             {
                 return true;
             }
-            if (obj.GetType() == typeof (Version))
+            if (obj != null && obj.GetType() == typeof (Version))
             {
                 var rhs = obj as Version;
                 // Wildcard semantics, e.g. 2.* == 2.*

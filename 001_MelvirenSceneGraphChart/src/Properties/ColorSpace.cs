@@ -37,7 +37,7 @@ namespace Melviren.SceneGraphChart.Properties
             case ColorSpaceType.Linear: return fromValue;
             // Example: 0.5 becomes 0.5^2.2, about 0.218.
             case ColorSpaceType.sRGB: return Math.Pow (fromValue, 2.2);
-            case ColorSpaceType.Gamma22: return Math.Pow (fromValue, 1.0 / 2.2);
+            case ColorSpaceType.Gamma22: return Math.Pow (fromValue, 2.2);
             default: throw new InvalidOperationException ("Unknown color space!");
             };
         }
@@ -49,7 +49,7 @@ namespace Melviren.SceneGraphChart.Properties
             // The inverse of the sRGB case in ToLinear, so an sRGB-to-sRGB conversion returns the
             // input up to rounding.
             case ColorSpaceType.sRGB: return Math.Pow (linear, 1.0 / 2.2);
-            case ColorSpaceType.Gamma22: return Math.Pow (linear, 2.2);
+            case ColorSpaceType.Gamma22: return Math.Pow (linear, 1.0 / 2.2);
             default: throw new InvalidOperationException ("Unknown color space!");
             };
         }

@@ -433,8 +433,10 @@ namespace Melviren.SceneGraphChart.Properties
         /// <param name="rhs"></param>
         public static bool operator ==(Matrix4 lhs, Matrix4 rhs)
         {
-            // An element-wise absolute tolerance of 1E-06 is used. It is not transitive, and
-            // passing a null operand throws instead of returning false.
+            // An element-wise absolute tolerance of 1E-06 is used. It is not transitive. A null
+            // operand equals only another null.
+            if (object.ReferenceEquals(lhs, null) || object.ReferenceEquals(rhs, null))
+                return object.ReferenceEquals(lhs, rhs);
             double num = 1E-06;
             for (int i = 0; i < 16; i++)
             {
@@ -455,6 +457,8 @@ namespace Melviren.SceneGraphChart.Properties
         {
             // Uses the same tolerance and loop as ==. Any change to one operator must be mirrored
             // in the other to keep them exact negations.
+            if (object.ReferenceEquals(lhs, null) || object.ReferenceEquals(rhs, null))
+                return !object.ReferenceEquals(lhs, rhs);
             double num = 1E-06;
             for (int i = 0; i < 16; i++)
             {

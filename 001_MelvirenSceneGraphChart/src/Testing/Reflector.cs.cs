@@ -309,10 +309,10 @@ namespace Melviren.SceneGraphChart.Testing
 
 							if (value != null)
 							{
-								// Exact type match: a subclass of the property type is rejected;
+								// The value must be of the property type or a subclass of it;
 								// null skips the check.
 								Assert(
-									value.GetType() == info.PropertyType,
+									info.PropertyType.IsInstanceOfType(value),
 									string.Format("Attach {0} does not accept a value of type {1}",
 									info.Name,
 									info.PropertyType));
