@@ -245,11 +245,10 @@ namespace Melviren.SceneGraphChart
 				bool featureValue = (bool)fieldInfo.GetValue(deviceFeatures);
 				if(featureValue) {
 					try {
-						// Enum.Parse throws ArgumentException for an unknown name, not
-						// MissingFieldException.
+						// Enum.Parse throws ArgumentException for an unknown name.
 						Feature feature = (Feature)Enum.Parse(typeof(Feature), fieldInfo.Name);
 						theFeature |= feature;
-					} catch(MissingFieldException) {
+					} catch(ArgumentException) {
 						throw new NotImplementedException("Unhandled Components.DeviceFeatures field: " + fieldInfo.Name);
 					}
 				}
@@ -357,9 +356,9 @@ namespace Melviren.SceneGraphChart
 		///</summary>
 		public void Resize(int width, int height)
 		{
-			// Returns only when both sides are non-positive. If just one side is negative, casting
-			// it to uint wraps, so -1 becomes 4294967295.
-			if (height <= 0 && width <= 0)
+			// Returns when either side is non-positive, so no empty or wrapped size reaches the
+			// device.
+			if (height <= 0 || width <= 0)
 				return;
 
 			_surfaceSize.width = (uint)width;

@@ -166,9 +166,8 @@ namespace Melviren.SceneGraphChart
 
             Dictionary<String, Entry> result = new Dictionary<String, Entry>();
 
-            StreamReader ifs = new StreamReader(imageFileLabels);
-
             UInt32 row = 0;
+            using (StreamReader ifs = new StreamReader(imageFileLabels))
             while (!ifs.EndOfStream)
             {
                 UInt32 col = 0;

@@ -418,12 +418,17 @@ namespace Melviren.SceneGraphChart.DataSpecs
             {
                 var elements = new List<VectorElementType>();
                 // Script strings are split into elements, and each element is converted by the
-                // element spec. The count is not checked, so too few elements cause an index error
-                // when the map is built.
+                // element spec. Too few elements are refused.
                 var scriptList = ScriptSyntaxHelper.ConvertStringToList(p_value as string);
                 foreach (var element in scriptList)
                 {
                    elements.Add((VectorElementType)DataSpec.ChangeType(ElementSpec.ConvertToImplementationType(element,p_context), ElementType));
+                }
+                if (elements.Count < _elements.Count)
+                {
+                    throw new System.FormatException(
+                        string.Format("VectorSpec<{0}>: ConvertToImplementationType: Script string has too few elements. Expecting {1}, but got {2}",
+                        SystemType, _elements.Count, elements.Count));
                 }
                 var resultMap = new Dictionary<string, object>();
                 foreach (var kvp in _elements)
@@ -582,7 +587,7 @@ namespace Melviren.SceneGraphChart.DataSpecs
                 else
                 {
                     throw new System.InvalidOperationException(
-                        string.Format("VectorSpec<{0}>: Cannot find field while querying member {1} in path ",
+                        string.Format("VectorSpec<{0}>: Cannot find field while querying member {1} in path {2}",
                         SystemType, fieldName, p_memberPath));
                 }
             }

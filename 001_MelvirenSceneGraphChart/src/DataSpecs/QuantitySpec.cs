@@ -44,8 +44,8 @@ namespace Melviren.SceneGraphChart.DataSpecs
                 {
                     // Value must convert to a double and Unit read as a string, or an
                     // InvalidCastException is thrown.
-                    double val = Convert.ToDouble(InvokeGetMember(declType, p_value, "Value"));
-                    string unit = (string)InvokeGetMember(declType, p_value, "Unit");
+                    double val = Convert.ToDouble(InvokeGetMember(valueType, p_value, "Value"));
+                    string unit = (string)InvokeGetMember(valueType, p_value, "Unit");
                     var retval = new Melmedex.Core.Units.Quantity(val, unit);
                     return retval;
                 }

@@ -70,7 +70,7 @@ namespace Melviren.SceneGraphChart.Nodes
         public int CompareTo(DeletedNodeInfo other)
         {
             if (object.ReferenceEquals(other, null))
-                return -2;
+                return 1;
 
             // GetHashCode of other is its node id, so records sort in ascending id order, e.g. 3
             // before 7.

@@ -713,10 +713,11 @@ namespace Melviren.SceneGraphChart.Testing
 
             Color _color = ErrorColor;
             Exception currentException = exception;
+            int _index = 0;
 
             while (currentException != null)
             {
-                _rootRow = _messages.Rows.InsertAt(0);
+                _rootRow = _messages.Rows.InsertAt(++_index);
                 _rootRow.TextAlignment = Alignment.MiddleLeft;
                 _rootRow.AutoSizeMode = GridViewAutoSizeMode.Updated;
 

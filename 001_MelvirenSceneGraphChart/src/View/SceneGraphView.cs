@@ -269,10 +269,8 @@ namespace Melviren.SceneGraphChart.View
             }
             else
             {
-                // The check looks at the UI manager's subscriptions but the subscription is made
-                // on the framework manager. The shared observer can therefore be subscribed again
-                // for each view built without interactivity.
-                if (!Melmedex.UI.UIManager.Instance.EventManager.IsObserverSubscribed(_staticNodeEventObserver))
+                // The shared observer is subscribed once on the framework manager.
+                if (!Melmedex.Core.Events.EventManager.FrameworkInstance.IsObserverSubscribed(_staticNodeEventObserver))
                     Melmedex.Core.Events.EventManager.FrameworkInstance.Subscribe(_staticNodeEventObserver, new NodeEventFilter());
                 _publishDelegate = this.FrameworkPublishEvent;
             }
