@@ -36,7 +36,6 @@ namespace Melviren.SceneGraphChart.DataSpecs
         {
             if (p_value != null)
             {
-                Type declType = QuantityDeclaredType;
                 Type valueType = p_value.GetType();
                 // Any constructed form of the same generic definition is accepted, not only the
                 // exact declared type.
