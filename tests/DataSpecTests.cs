@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Melviren.SceneGraphChart.Tests
 {
-    // J21: the host's data specs on the add-in's value types.
+    // The host's data specs on the add-in's value types.
     public class DataSpecTests
     {
         static Dictionary<string, object> Map(object value)

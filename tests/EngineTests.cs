@@ -35,8 +35,8 @@ namespace Melviren.SceneGraphChart.Tests
     }
 
     // Jobs the engine starts; the test plays the engine through what the add-in registered with it:
-    // J10 selection, J11 hover/tooltip/context menu/cursor, J12 change notifications, J5 pop-out, J17 units,
-    // J18 engine messages, J23 locale tracking.
+    // Selection, hover/tooltip/context menu/cursor, change notifications, pop-out, units,
+    // engine messages, locale tracking.
     public class EngineTests
     {
         readonly NodeFactory _factory = new NodeFactory();

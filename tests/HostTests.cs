@@ -56,7 +56,7 @@ namespace Melviren.SceneGraphChart.Tests
         }
     }
 
-    // J1 add-in load, J2 configuration, J3 the view, J4 window input, J14 saving images, J19 developer window, J24 renderer factory.
+    // Add-in load, configuration, the view, window input, saving images, the developer window, the renderer factory.
     public class HostTests
     {
         readonly NodeFactory _factory = new NodeFactory();

@@ -11,7 +11,7 @@ using Bitmap = System.Drawing.Bitmap;
 
 namespace Melviren.SceneGraphChart.Tests
 {
-    // J9 node paths, J13 transactions, J15 image comparison, J16 colour schema, J20 testing API.
+    // Node paths, transactions, image comparison, the colour schema, the testing API.
     public class RendererTests : IDisposable
     {
         readonly NodeFactory _factory = new NodeFactory();

@@ -12,7 +12,7 @@ using RelativeViewport = Melviren.SceneGraphChart.Properties.RelativeViewport;
 
 namespace Melviren.SceneGraphChart.Tests
 {
-    // J6: building a scene through NodeFactory; J7: charts; J8: scene objects.
+    // Building a scene through NodeFactory; charts; scene objects.
     public class SceneTests
     {
         readonly NodeFactory _factory = new NodeFactory();

@@ -8,7 +8,7 @@ using Version = Melviren.SceneGraphChart.Device.Version;
 
 namespace Melviren.SceneGraphChart.Tests
 {
-    // J22: the add-in's value types.
+    // The add-in's value types.
     public class ValueTypeTests
     {
         [Fact]
