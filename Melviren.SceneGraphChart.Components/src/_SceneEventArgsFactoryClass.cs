@@ -12,10 +12,10 @@ namespace Melviren.SceneGraphChart.Components
     /// COM class wrapper; the runtime forwards every member to the native object, so declaration
     /// order and signatures must match the native vtable exactly.
     /// </summary>
-    [ClassInterface((short)0)]
+    [ClassInterface(ClassInterfaceType.None)]
     [Guid("b08042fb-6e19-4cd7-9d0b-5fe5a51f3e69")]
     [ComImport]
-    [TypeLibType((short)2)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     public class _SceneEventArgsFactoryClass : IModelFactory
     {
         /// <summary>

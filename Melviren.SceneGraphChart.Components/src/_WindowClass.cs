@@ -13,10 +13,10 @@ namespace Melviren.SceneGraphChart.Components
     /// COM class wrapper; the runtime forwards each extern member to the native window object, so
     /// member order and marshaling attributes must stay in step with the native interfaces.
     /// </summary>
-    [ClassInterface((short)0)]
+    [ClassInterface(ClassInterfaceType.None)]
     [ComImport]
     [Guid("5cee26fb-d23e-4287-857f-3e884bdd3284")]
-    [TypeLibType((short)2)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     public class _WindowClass : IDevice, ISceneRenderer, IQueryNodePath, IEventHandler, ISelectionSet, IImageWriter
     {
         /// <summary>

@@ -12,7 +12,7 @@ namespace Melviren.SceneGraphChart
     public static HSLError CompareImages(string p_first, string p_second, HSLToleranceClass p_tolerance, string p_diffImage)
     {
       HSLError error = new HSLError();
-      double hErr = Melviren_SceneGraph_CompareImagesHSL(p_first, p_second, p_tolerance.Tolerance, p_diffImage, ref error);
+      Melviren_SceneGraph_CompareImagesHSL(p_first, p_second, p_tolerance.Tolerance, p_diffImage, ref error);
       return error;
     }
 
@@ -23,7 +23,7 @@ namespace Melviren.SceneGraphChart
     {
       HSLError error = new HSLError();
       HSLToleranceClass tolerance = new HSLToleranceClass();
-      double hErr = Melviren_SceneGraph_CompareImagesHSL(p_first, p_second, tolerance.Tolerance, p_diffImage, ref error);
+      Melviren_SceneGraph_CompareImagesHSL(p_first, p_second, tolerance.Tolerance, p_diffImage, ref error);
       return error;
     }
 

@@ -19,7 +19,7 @@ namespace Melviren.SceneGraphChart
       request.initialSize = size;
       request.offscreen = true;
       request.software = p_useSoftwareRenderer;
-      ((_WindowClass)window).InitializeFormat(request);
+      window.InitializeFormat(request);
       _renderer = new Renderer(window);
     }
 

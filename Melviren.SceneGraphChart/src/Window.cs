@@ -323,7 +323,7 @@ namespace Melviren.SceneGraphChart {
         /// </summary>
         static SceneGraphChart.Components.Modifier GetKeyboardModifiers(Melmedex.UI.Toolkit.Keys keys)
         {
-            Components.Modifier modifiers = (Components.Modifier)0;
+            Components.Modifier modifiers = Components.Modifier.ModifierNone;
 
             if ((keys & Melmedex.UI.Toolkit.Keys.Control) == Melmedex.UI.Toolkit.Keys.Control)
             {

@@ -230,7 +230,7 @@ namespace Melviren.SceneGraphChart.Events
             lock (_cppTypeFactories)
             {
                 // An unregistered id is not an error here; it gets AnonymousEventArgs below.
-                if (_cppTypeFactories.TryGetValue((int)comNode.TypeId(), out entry))
+                if (_cppTypeFactories.TryGetValue(comNode.TypeId(), out entry))
                 {
                     // Guards against an entry whose factory id differs from the key it was stored
                     // under.
@@ -256,7 +256,7 @@ namespace Melviren.SceneGraphChart.Events
             lock (_cppTypeFactories)
             {
                 FactoryEntry entry;
-                if (_cppTypeFactories.TryGetValue((int)comNode.TypeId(), out entry))
+                if (_cppTypeFactories.TryGetValue(comNode.TypeId(), out entry))
                 {
                     if (entry.factory.GetCppTypeId != comNode.TypeId())
                     {

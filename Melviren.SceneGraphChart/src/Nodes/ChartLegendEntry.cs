@@ -81,34 +81,34 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 bool rValue;
-                string ppcName = base.GetQualifiedPropertyName("drawLine");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("drawLine");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeBool(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeBool(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(bool));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(bool));
                 }
-                base.PropertyMap.GetPropertyBool(ppcName, out rValue);
+                base.PropertyMap.GetPropertyBool(propertyName, out rValue);
                 return rValue;
             }
             set
             {
                 bool rValue;
-                string ppcName = base.GetQualifiedPropertyName("drawLine");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("drawLine");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeBool(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeBool(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(bool));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(bool));
                 }
                 rValue = value;
-                base.PropertyMap.SetPropertyBool(ppcName, rValue);
+                base.PropertyMap.SetPropertyBool(propertyName, rValue);
             }
         }
 
@@ -153,34 +153,34 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 bool rValue;
-                string ppcName = base.GetQualifiedPropertyName("drawSymbol");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("drawSymbol");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeBool(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeBool(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(bool));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(bool));
                 }
-                base.PropertyMap.GetPropertyBool(ppcName, out rValue);
+                base.PropertyMap.GetPropertyBool(propertyName, out rValue);
                 return rValue;
             }
             set
             {
                 bool rValue;
-                string ppcName = base.GetQualifiedPropertyName("drawSymbol");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("drawSymbol");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeBool(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeBool(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(bool));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(bool));
                 }
                 rValue = value;
-                base.PropertyMap.SetPropertyBool(ppcName, rValue);
+                base.PropertyMap.SetPropertyBool(propertyName, rValue);
             }
         }
 
@@ -225,34 +225,34 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 bool rValue;
-                string ppcName = base.GetQualifiedPropertyName("drawFill");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("drawFill");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeBool(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeBool(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(bool));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(bool));
                 }
-                base.PropertyMap.GetPropertyBool(ppcName, out rValue);
+                base.PropertyMap.GetPropertyBool(propertyName, out rValue);
                 return rValue;
             }
             set
             {
                 bool rValue;
-                string ppcName = base.GetQualifiedPropertyName("drawFill");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("drawFill");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeBool(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeBool(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(bool));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(bool));
                 }
                 rValue = value;
-                base.PropertyMap.SetPropertyBool(ppcName, rValue);
+                base.PropertyMap.SetPropertyBool(propertyName, rValue);
             }
         }
 
@@ -297,34 +297,34 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 bool rValue;
-                string ppcName = base.GetQualifiedPropertyName("drawLabel");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("drawLabel");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeBool(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeBool(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(bool));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(bool));
                 }
-                base.PropertyMap.GetPropertyBool(ppcName, out rValue);
+                base.PropertyMap.GetPropertyBool(propertyName, out rValue);
                 return rValue;
             }
             set
             {
                 bool rValue;
-                string ppcName = base.GetQualifiedPropertyName("drawLabel");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("drawLabel");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeBool(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeBool(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(bool));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(bool));
                 }
                 rValue = value;
-                base.PropertyMap.SetPropertyBool(ppcName, rValue);
+                base.PropertyMap.SetPropertyBool(propertyName, rValue);
             }
         }
 

@@ -61,21 +61,21 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                string ppcName = base.GetQualifiedPropertyName("markerValue");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("markerValue");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeQuantityDouble(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeQuantityDouble(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(Melviren.SceneGraphChart.Properties.Quantity<double>));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(Melviren.SceneGraphChart.Properties.Quantity<double>));
                 }
                 // The getter receives BSTRs and frees each one right after copying it into a
                 // managed string. Reading a field after it has been freed, or freeing it twice,
                 // would use released memory.
                 Melviren.SceneGraphChart.Components.QuantityDouble Value;
-                base.PropertyMap.GetPropertyQuantityDouble(ppcName, out Value);
+                base.PropertyMap.GetPropertyQuantityDouble(propertyName, out Value);
                 string Unit = Marshal.PtrToStringBSTR(Value.unit);
                 Marshal.FreeBSTR(Value.unit);
                 string QuantityName = Marshal.PtrToStringBSTR(Value.quantity);
@@ -85,15 +85,15 @@ namespace Melviren.SceneGraphChart.Nodes
             }
             set
             {
-                string ppcName = base.GetQualifiedPropertyName("markerValue");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("markerValue");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeQuantityDouble(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeQuantityDouble(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(Melviren.SceneGraphChart.Properties.Quantity<double>));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(Melviren.SceneGraphChart.Properties.Quantity<double>));
                 }
                 // The setter allocates the BSTRs itself and frees them only after
                 // SetPropertyQuantityDouble returns. They must stay alive for the duration of that
@@ -102,7 +102,7 @@ namespace Melviren.SceneGraphChart.Nodes
                 Value.value = value.Value;
                 Value.unit = Marshal.StringToBSTR(value.Unit);
                 Value.quantity = Marshal.StringToBSTR(value.QuantityName);
-                base.PropertyMap.SetPropertyQuantityDouble(ppcName, Value);
+                base.PropertyMap.SetPropertyQuantityDouble(propertyName, Value);
                 Marshal.FreeBSTR(Value.unit);
                 Marshal.FreeBSTR(Value.quantity);
             }

@@ -217,7 +217,7 @@ namespace Melviren.SceneGraphChart.Nodes {
             FactoryMethod factory = null;
             lock (_cppTypeFactories) {
                 FactoryEntry data;
-                if (_cppTypeFactories.TryGetValue((Int32)comNode.TypeId(), out data)) {
+                if (_cppTypeFactories.TryGetValue(comNode.TypeId(), out data)) {
                     // Checks that the registered component factory agrees with the node's own id,
                     // so a node is never wrapped by a constructor meant for another native type.
                     if (data.factory.GetCppTypeId != comNode.TypeId()) {
@@ -251,7 +251,7 @@ namespace Melviren.SceneGraphChart.Nodes {
             FactoryMethod constructor = null;
             lock (_cppTypeFactories) {
                 FactoryEntry data;
-                if (_cppTypeFactories.TryGetValue((Int32)node.Model.TypeId(), out data)) {
+                if (_cppTypeFactories.TryGetValue(node.Model.TypeId(), out data)) {
                     factory = data.factory;
                     constructor = data.constructor;
                 }

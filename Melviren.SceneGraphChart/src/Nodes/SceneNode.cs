@@ -102,28 +102,28 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 // The qualified name is computed once and used for both checks and the read.
-                string ppn = GetQualifiedPropertyName("logarithmic");
+                string propertyName = GetQualifiedPropertyName("logarithmic");
                 // The order of checks matters. A missing property raises UnknownProperty, and only
                 // a present property of the wrong type raises InvalidPropertyType.
-                if (!this.PropertyMap.IsProperty(ppn))
+                if (!this.PropertyMap.IsProperty(propertyName))
                 {
                     // A console line is written before the throw, so this failure is reported both
                     // on standard output and as an exception.
-                    System.Console.WriteLine("Node does not contain a property with name {0}", ppn);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(ppn);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(propertyName);
                 }
                 else
                 {
-                    if (!this.PropertyMap.IsPropertyTypeLogBase(ppn))
+                    if (!this.PropertyMap.IsPropertyTypeLogBase(propertyName))
                     {
-                        throw new Node.InvalidPropertyType(ppn, typeof(LogBase));
+                        throw new Node.InvalidPropertyType(propertyName, typeof(LogBase));
                     }
                     else
                     {
                         LogBase value;
                         // The value is read only after both checks pass, so GetPropertyLogBase is
                         // never called on a missing or differently typed entry.
-                        this.PropertyMap.GetPropertyLogBase(ppn, out value);
+                        this.PropertyMap.GetPropertyLogBase(propertyName, out value);
                         return value;
                     }
                 }
@@ -131,25 +131,25 @@ namespace Melviren.SceneGraphChart.Nodes
 
             set
             {
-                string ppn = GetQualifiedPropertyName("logarithmic");
+                string propertyName = GetQualifiedPropertyName("logarithmic");
                 // The setter repeats the getter's checks in the same order. Nothing is written to
                 // the map unless the property exists and holds a LogBase.
-                if (!this.PropertyMap.IsProperty(ppn))
+                if (!this.PropertyMap.IsProperty(propertyName))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", ppn);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(ppn);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(propertyName);
                 }
                 else
                 {
-                    if (!this.PropertyMap.IsPropertyTypeLogBase(ppn))
+                    if (!this.PropertyMap.IsPropertyTypeLogBase(propertyName))
                     {
-                        throw new Node.InvalidPropertyType(ppn, typeof(LogBase));
+                        throw new Node.InvalidPropertyType(propertyName, typeof(LogBase));
                     }
                     else
                     {
                         // Reaching this line means the stored type is already LogBase, so the map
                         // keeps its declared type.
-                        this.PropertyMap.SetPropertyLogBase(ppn, value);
+                        this.PropertyMap.SetPropertyLogBase(propertyName, value);
                     }
                 }
             }
@@ -224,24 +224,24 @@ namespace Melviren.SceneGraphChart.Nodes
                 // Every typed accessor on Legend follows the same pattern. First it checks
                 // existence, which throws UnknownProperty after a console line. Then it checks the
                 // type, which throws InvalidPropertyType. Only then does it read.
-                string ppn = GetQualifiedPropertyName("orientation");
-                if (!this.PropertyMap.IsProperty(ppn))
+                string propertyName = GetQualifiedPropertyName("orientation");
+                if (!this.PropertyMap.IsProperty(propertyName))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", ppn);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(ppn);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(propertyName);
                 }
                 else
                 {
                     // Orientation is stored as its own typed slot. A value stored under another
                     // type fails here rather than being converted.
-                    if (!this.PropertyMap.IsPropertyTypeOrientation(ppn))
+                    if (!this.PropertyMap.IsPropertyTypeOrientation(propertyName))
                     {
-                        throw new Node.InvalidPropertyType(ppn, typeof(Melviren.SceneGraphChart.Components.Orientation));
+                        throw new Node.InvalidPropertyType(propertyName, typeof(Melviren.SceneGraphChart.Components.Orientation));
                     }
                     else
                     {
                         Melviren.SceneGraphChart.Components.Orientation value;
-                        this.PropertyMap.GetPropertyOrientation(ppn, out value);
+                        this.PropertyMap.GetPropertyOrientation(propertyName, out value);
                         return value;
                     }
                 }
@@ -249,23 +249,23 @@ namespace Melviren.SceneGraphChart.Nodes
 
             set
             {
-                string ppn = GetQualifiedPropertyName("orientation");
-                if (!this.PropertyMap.IsProperty(ppn))
+                string propertyName = GetQualifiedPropertyName("orientation");
+                if (!this.PropertyMap.IsProperty(propertyName))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", ppn);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(ppn);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(propertyName);
                 }
                 else
                 {
-                    if (!this.PropertyMap.IsPropertyTypeOrientation(ppn))
+                    if (!this.PropertyMap.IsPropertyTypeOrientation(propertyName))
                     {
-                        throw new Node.InvalidPropertyType(ppn, typeof(Melviren.SceneGraphChart.Components.Orientation));
+                        throw new Node.InvalidPropertyType(propertyName, typeof(Melviren.SceneGraphChart.Components.Orientation));
                     }
                     else
                     {
                         // A successful set writes only this one property and leaves the other
                         // legend settings untouched.
-                        this.PropertyMap.SetPropertyOrientation(ppn, value);
+                        this.PropertyMap.SetPropertyOrientation(propertyName, value);
                     }
                 }
             }
@@ -296,22 +296,22 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                string ppn = GetQualifiedPropertyName("barSide");
-                if (!this.PropertyMap.IsProperty(ppn))
+                string propertyName = GetQualifiedPropertyName("barSide");
+                if (!this.PropertyMap.IsProperty(propertyName))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", ppn);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(ppn);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(propertyName);
                 }
                 else
                 {
-                    if (!this.PropertyMap.IsPropertyTypeBarSide(ppn))
+                    if (!this.PropertyMap.IsPropertyTypeBarSide(propertyName))
                     {
-                        throw new Node.InvalidPropertyType(ppn, typeof(Melviren.SceneGraphChart.Components.BarSide));
+                        throw new Node.InvalidPropertyType(propertyName, typeof(Melviren.SceneGraphChart.Components.BarSide));
                     }
                     else
                     {
                         Melviren.SceneGraphChart.Components.BarSide value;
-                        this.PropertyMap.GetPropertyBarSide(ppn, out value);
+                        this.PropertyMap.GetPropertyBarSide(propertyName, out value);
                         return value;
                     }
                 }
@@ -319,22 +319,22 @@ namespace Melviren.SceneGraphChart.Nodes
 
             set
             {
-                string ppn = GetQualifiedPropertyName("barSide");
-                if (!this.PropertyMap.IsProperty(ppn))
+                string propertyName = GetQualifiedPropertyName("barSide");
+                if (!this.PropertyMap.IsProperty(propertyName))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", ppn);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(ppn);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(propertyName);
                 }
                 else
                 {
-                    if (!this.PropertyMap.IsPropertyTypeBarSide(ppn))
+                    if (!this.PropertyMap.IsPropertyTypeBarSide(propertyName))
                     {
-                        throw new Node.InvalidPropertyType(ppn, typeof(Melviren.SceneGraphChart.Components.BarSide));
+                        throw new Node.InvalidPropertyType(propertyName, typeof(Melviren.SceneGraphChart.Components.BarSide));
                     }
                     else
                     {
                         // The same existence and type checks guard this write as in the getter.
-                        this.PropertyMap.SetPropertyBarSide(ppn, value);
+                        this.PropertyMap.SetPropertyBarSide(propertyName, value);
                     }
                 }
             }
@@ -365,22 +365,22 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                string ppn = GetQualifiedPropertyName("titlePosition");
-                if (!this.PropertyMap.IsProperty(ppn))
+                string propertyName = GetQualifiedPropertyName("titlePosition");
+                if (!this.PropertyMap.IsProperty(propertyName))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", ppn);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(ppn);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(propertyName);
                 }
                 else
                 {
-                    if (!this.PropertyMap.IsPropertyTypeTitlePosition(ppn))
+                    if (!this.PropertyMap.IsPropertyTypeTitlePosition(propertyName))
                     {
-                        throw new Node.InvalidPropertyType(ppn, typeof(Melviren.SceneGraphChart.Components.TitlePosition));
+                        throw new Node.InvalidPropertyType(propertyName, typeof(Melviren.SceneGraphChart.Components.TitlePosition));
                     }
                     else
                     {
                         Melviren.SceneGraphChart.Components.TitlePosition value;
-                        this.PropertyMap.GetPropertyTitlePosition(ppn, out value);
+                        this.PropertyMap.GetPropertyTitlePosition(propertyName, out value);
                         return value;
                     }
                 }
@@ -388,22 +388,22 @@ namespace Melviren.SceneGraphChart.Nodes
 
             set
             {
-                string ppn = GetQualifiedPropertyName("titlePosition");
-                if (!this.PropertyMap.IsProperty(ppn))
+                string propertyName = GetQualifiedPropertyName("titlePosition");
+                if (!this.PropertyMap.IsProperty(propertyName))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", ppn);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(ppn);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(propertyName);
                 }
                 else
                 {
-                    if (!this.PropertyMap.IsPropertyTypeTitlePosition(ppn))
+                    if (!this.PropertyMap.IsPropertyTypeTitlePosition(propertyName))
                     {
-                        throw new Node.InvalidPropertyType(ppn, typeof(Melviren.SceneGraphChart.Components.TitlePosition));
+                        throw new Node.InvalidPropertyType(propertyName, typeof(Melviren.SceneGraphChart.Components.TitlePosition));
                     }
                     else
                     {
                         // If either check fails, the previous title position is kept unchanged.
-                        this.PropertyMap.SetPropertyTitlePosition(ppn, value);
+                        this.PropertyMap.SetPropertyTitlePosition(propertyName, value);
                     }
                 }
             }
@@ -434,24 +434,24 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                string ppn = GetQualifiedPropertyName("colorEditable");
-                if (!this.PropertyMap.IsProperty(ppn))
+                string propertyName = GetQualifiedPropertyName("colorEditable");
+                if (!this.PropertyMap.IsProperty(propertyName))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", ppn);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(ppn);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(propertyName);
                 }
                 else
                 {
                     // The colorEditable property must be held as a bool slot. Any other stored
                     // type throws rather than being coerced.
-                    if (!this.PropertyMap.IsPropertyTypeBool(ppn))
+                    if (!this.PropertyMap.IsPropertyTypeBool(propertyName))
                     {
-                        throw new Node.InvalidPropertyType(ppn, typeof(bool));
+                        throw new Node.InvalidPropertyType(propertyName, typeof(bool));
                     }
                     else
                     {
                         bool value;
-                        this.PropertyMap.GetPropertyBool(ppn, out value);
+                        this.PropertyMap.GetPropertyBool(propertyName, out value);
                         return value;
                     }
                 }
@@ -459,21 +459,21 @@ namespace Melviren.SceneGraphChart.Nodes
 
             set
             {
-                string ppn = GetQualifiedPropertyName("colorEditable");
-                if (!this.PropertyMap.IsProperty(ppn))
+                string propertyName = GetQualifiedPropertyName("colorEditable");
+                if (!this.PropertyMap.IsProperty(propertyName))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", ppn);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(ppn);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(propertyName);
                 }
                 else
                 {
-                    if (!this.PropertyMap.IsPropertyTypeBool(ppn))
+                    if (!this.PropertyMap.IsPropertyTypeBool(propertyName))
                     {
-                        throw new Node.InvalidPropertyType(ppn, typeof(bool));
+                        throw new Node.InvalidPropertyType(propertyName, typeof(bool));
                     }
                     else
                     {
-                        this.PropertyMap.SetPropertyBool(ppn, value);
+                        this.PropertyMap.SetPropertyBool(propertyName, value);
                     }
                 }
             }
@@ -539,25 +539,25 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                string ppn = GetQualifiedPropertyName("maxBarWidth");
-                if (!this.PropertyMap.IsProperty(ppn))
+                string propertyName = GetQualifiedPropertyName("maxBarWidth");
+                if (!this.PropertyMap.IsProperty(propertyName))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", ppn);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(ppn);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(propertyName);
                 }
                 else
                 {
                     // The maxBarWidth property is held as the map's float type and maps to Single
                     // here. No range check is applied, so zero, negative or NaN values pass
                     // straight through to the map.
-                    if (!this.PropertyMap.IsPropertyTypeFloat(ppn))
+                    if (!this.PropertyMap.IsPropertyTypeFloat(propertyName))
                     {
-                        throw new Node.InvalidPropertyType(ppn, typeof(Single));
+                        throw new Node.InvalidPropertyType(propertyName, typeof(Single));
                     }
                     else
                     {
                         Single value;
-                        this.PropertyMap.GetPropertyFloat(ppn, out value);
+                        this.PropertyMap.GetPropertyFloat(propertyName, out value);
                         return value;
                     }
                 }
@@ -565,23 +565,23 @@ namespace Melviren.SceneGraphChart.Nodes
 
             set
             {
-                string ppn = GetQualifiedPropertyName("maxBarWidth");
-                if (!this.PropertyMap.IsProperty(ppn))
+                string propertyName = GetQualifiedPropertyName("maxBarWidth");
+                if (!this.PropertyMap.IsProperty(propertyName))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", ppn);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(ppn);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(propertyName);
                 }
                 else
                 {
-                    if (!this.PropertyMap.IsPropertyTypeFloat(ppn))
+                    if (!this.PropertyMap.IsPropertyTypeFloat(propertyName))
                     {
-                        throw new Node.InvalidPropertyType(ppn, typeof(Single));
+                        throw new Node.InvalidPropertyType(propertyName, typeof(Single));
                     }
                     else
                     {
                         // The value is stored exactly as given. Any clamping to a maximum bar
                         // width is left to whatever consumes the property.
-                        this.PropertyMap.SetPropertyFloat(ppn, value);
+                        this.PropertyMap.SetPropertyFloat(propertyName, value);
                     }
                 }
             }

@@ -83,33 +83,33 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                string ppcName = base.GetQualifiedPropertyName("data");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("data");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeDoubleList(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeDoubleList(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(IEnumerable<double>));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(IEnumerable<double>));
                 }
                 // The native list is copied into a new List<double>. Changing the returned list
                 // does not change the node; assign Data again to store changes.
                 IListCpp Value;
-                base.PropertyMap.GetPropertyDoubleList(ppcName, out Value);
+                base.PropertyMap.GetPropertyDoubleList(propertyName, out Value);
                 return new List<double>(new ListCpp<double>(Value));
             }
             set
             {
-                string ppcName = base.GetQualifiedPropertyName("data");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("data");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeDoubleList(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeDoubleList(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(IEnumerable<double>));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(IEnumerable<double>));
                 }
                 // The items are added through the typed ListCpp wrapper, but it is the underlying
                 // VariantColl that is handed to SetPropertyDoubleList. An empty sequence stores an
@@ -121,7 +121,7 @@ namespace Melviren.SceneGraphChart.Nodes
                     double lstValue_item = lstValue_temp;
                     lstValue.Add(lstValue_item);
                 }
-                base.PropertyMap.SetPropertyDoubleList(ppcName, lstValue_2);
+                base.PropertyMap.SetPropertyDoubleList(propertyName, lstValue_2);
             }
         }
 
@@ -163,34 +163,34 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string rValue;
-                string ppcName = base.GetQualifiedPropertyName("unit");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("unit");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeString(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeString(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(string));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(string));
                 }
-                base.PropertyMap.GetPropertyString(ppcName, out rValue);
+                base.PropertyMap.GetPropertyString(propertyName, out rValue);
                 return rValue;
             }
             set
             {
                 string rValue;
-                string ppcName = base.GetQualifiedPropertyName("unit");
-                if (!base.PropertyMap.IsProperty(ppcName))
+                string propertyName = base.GetQualifiedPropertyName("unit");
+                if (!base.PropertyMap.IsProperty(propertyName))
                 {
-                    Console.WriteLine("Node does not contain a property with name {0}", ppcName);
-                    throw new Node.UnknownProperty(ppcName);
+                    Console.WriteLine("Node does not contain a property with name {0}", propertyName);
+                    throw new Node.UnknownProperty(propertyName);
                 }
-                if (!base.PropertyMap.IsPropertyTypeString(ppcName))
+                if (!base.PropertyMap.IsPropertyTypeString(propertyName))
                 {
-                    throw new Node.InvalidPropertyType(ppcName, typeof(string));
+                    throw new Node.InvalidPropertyType(propertyName, typeof(string));
                 }
                 rValue = value;
-                base.PropertyMap.SetPropertyString(ppcName, rValue);
+                base.PropertyMap.SetPropertyString(propertyName, rValue);
             }
         }
     }

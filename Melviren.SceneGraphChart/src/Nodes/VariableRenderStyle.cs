@@ -57,9 +57,9 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 // The answer comes from the out argument of IsPropertyDefined.
-                bool flag;
-                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("style"), out flag);
-                return flag;
+                bool isDefined;
+                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("style"), out isDefined);
+                return isDefined;
                 
             }
         }
@@ -130,9 +130,9 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                bool flag;
-                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("colorMap"), out flag);
-                return flag;
+                bool isDefined;
+                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("colorMap"), out isDefined);
+                return isDefined;
                 
             }
         }
@@ -176,9 +176,9 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                bool flag;
-                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("line"), out flag);
-                return flag;
+                bool isDefined;
+                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("line"), out isDefined);
+                return isDefined;
                 
             }
         }
@@ -220,9 +220,9 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                bool flag;
-                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("fill"), out flag);
-                return flag;
+                bool isDefined;
+                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("fill"), out isDefined);
+                return isDefined;
                 
             }
         }
@@ -263,9 +263,9 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                bool flag;
-                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("bar"), out flag);
-                return flag;
+                bool isDefined;
+                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("bar"), out isDefined);
+                return isDefined;
                 
             }
         }
@@ -306,9 +306,9 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                bool flag;
-                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("symbol"), out flag);
-                return flag;
+                bool isDefined;
+                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("symbol"), out isDefined);
+                return isDefined;
                 
             }
         }
@@ -349,9 +349,9 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                bool flag;
-                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("text"), out flag);
-                return flag;
+                bool isDefined;
+                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("text"), out isDefined);
+                return isDefined;
                 
             }
         }

@@ -43,9 +43,9 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 // The answer comes from the out argument of IsPropertyDefined.
-                bool flag;
-                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("relativeOrder"), out flag);
-                return flag;
+                bool isDefined;
+                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("relativeOrder"), out isDefined);
+                return isDefined;
                 
             }
         }
@@ -113,9 +113,9 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                bool flag;
-                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("pickable"), out flag);
-                return flag;
+                bool isDefined;
+                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("pickable"), out isDefined);
+                return isDefined;
                 
             }
         }
@@ -178,9 +178,9 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                bool flag;
-                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("axes"), out flag);
-                return flag;
+                bool isDefined;
+                PropertyMap.IsPropertyDefined(GetQualifiedPropertyName("axes"), out isDefined);
+                return isDefined;
                 
             }
         }

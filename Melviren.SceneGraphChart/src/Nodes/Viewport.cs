@@ -38,7 +38,7 @@ namespace Melviren.SceneGraphChart.Nodes
             string qualifiedName = GetQualifiedPropertyName(p_name);
             if (!PropertyMap.IsProperty(qualifiedName))
             {
-                System.Console.WriteLine("Node does not contain a property with name {0}", (object)qualifiedName);
+                System.Console.WriteLine("Node does not contain a property with name {0}", qualifiedName);
                 throw new Node.UnknownProperty(qualifiedName);
             }
             if (!p_isOfType(qualifiedName))

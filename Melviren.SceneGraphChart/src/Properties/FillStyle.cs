@@ -67,39 +67,39 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                string text = base.GetQualifiedPropertyName("style");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("style");
+                if (!base.PropertyMap.IsProperty(name))
                 {
                     // The missing name is printed to the console before the throw, so callers that
                     // catch UnknownProperty still leave a trace on standard output.
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
                 // Existence is checked first, so a missing name always yields UnknownProperty and
                 // never InvalidPropertyType.
-                if (!base.PropertyMap.IsPropertyTypeFillPattern(text))
+                if (!base.PropertyMap.IsPropertyTypeFillPattern(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(Melviren.SceneGraphChart.Components.FillPattern));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(Melviren.SceneGraphChart.Components.FillPattern));
                 }
                 Melviren.SceneGraphChart.Components.FillPattern result;
-                base.PropertyMap.GetPropertyFillPattern(text, out result);
+                base.PropertyMap.GetPropertyFillPattern(name, out result);
                 return result;
             }
             set
             {
-                string text = base.GetQualifiedPropertyName("style");
+                string name = base.GetQualifiedPropertyName("style");
                 // The setter repeats both checks, so a write to an absent or wrongly typed entry
                 // throws without touching the store.
-                if (!base.PropertyMap.IsProperty(text))
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
-                if (!base.PropertyMap.IsPropertyTypeFillPattern(text))
+                if (!base.PropertyMap.IsPropertyTypeFillPattern(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(Melviren.SceneGraphChart.Components.FillPattern));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(Melviren.SceneGraphChart.Components.FillPattern));
                 }
-                base.PropertyMap.SetPropertyFillPattern(text, value);
+                base.PropertyMap.SetPropertyFillPattern(name, value);
             }
         }
         public PropertyName ColorName
@@ -131,20 +131,20 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                string text = base.GetQualifiedPropertyName("color");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("color");
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
-                if (!base.PropertyMap.IsPropertyTypeColor(text))
+                if (!base.PropertyMap.IsPropertyTypeColor(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(Melmedex.Utilities.Color));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(Melmedex.Utilities.Color));
                 }
                 // The getter is declared as Melmedex Color, but the store's out parameter is the
                 // Components Color, hence the two different types in this accessor.
                 Melviren.SceneGraphChart.Components.Color color;
-                base.PropertyMap.GetPropertyColor(text, out color);
+                base.PropertyMap.GetPropertyColor(name, out color);
                 // The store keeps its own Color struct, so each read builds a new Melmedex Color
                 // from its red, green, blue and alpha fields; changing the returned object does
                 // not write back.
@@ -153,25 +153,25 @@ namespace Melviren.SceneGraphChart.Properties
             }
             set
             {
-                string text = base.GetQualifiedPropertyName("color");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("color");
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
-                if (!base.PropertyMap.IsPropertyTypeColor(text))
+                if (!base.PropertyMap.IsPropertyTypeColor(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(Melmedex.Utilities.Color));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(Melmedex.Utilities.Color));
                 }
                 // The store takes its own Color struct, so the float channels RedF, GreenF, BlueF
                 // and AlphaF are copied field by field; a channel left out here would be stored as
                 // the struct default.
-                Melviren.SceneGraphChart.Components.Color value2 = new Melviren.SceneGraphChart.Components.Color();
-                value2.red = value.RedF;
-                value2.green = value.GreenF;
-                value2.blue = value.BlueF;
-                value2.alpha = value.AlphaF;
-                base.PropertyMap.SetPropertyColor(text, value2);
+                Melviren.SceneGraphChart.Components.Color color = new Melviren.SceneGraphChart.Components.Color();
+                color.red = value.RedF;
+                color.green = value.GreenF;
+                color.blue = value.BlueF;
+                color.alpha = value.AlphaF;
+                base.PropertyMap.SetPropertyColor(name, color);
             }
         }
         public PropertyName BaseName
@@ -203,18 +203,18 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                string text = base.GetQualifiedPropertyName("base");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("base");
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
-                if (!base.PropertyMap.IsPropertyTypeColor(text))
+                if (!base.PropertyMap.IsPropertyTypeColor(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(Melmedex.Utilities.Color));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(Melmedex.Utilities.Color));
                 }
                 Melviren.SceneGraphChart.Components.Color color;
-                base.PropertyMap.GetPropertyColor(text, out color);
+                base.PropertyMap.GetPropertyColor(name, out color);
                 // The base colour is converted the same way as the main colour, so both round-trip
                 // through the same four float channels.
                 Melmedex.Utilities.Color result = new Melmedex.Utilities.Color(color.red, color.green, color.blue, color.alpha);
@@ -222,24 +222,24 @@ namespace Melviren.SceneGraphChart.Properties
             }
             set
             {
-                string text = base.GetQualifiedPropertyName("base");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("base");
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
-                if (!base.PropertyMap.IsPropertyTypeColor(text))
+                if (!base.PropertyMap.IsPropertyTypeColor(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(Melmedex.Utilities.Color));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(Melmedex.Utilities.Color));
                 }
                 // Same channel copy as the main colour setter, so base and colour are stored
                 // alike.
-                Melviren.SceneGraphChart.Components.Color value2 = new Melviren.SceneGraphChart.Components.Color();
-                value2.red = value.RedF;
-                value2.green = value.GreenF;
-                value2.blue = value.BlueF;
-                value2.alpha = value.AlphaF;
-                base.PropertyMap.SetPropertyColor(text, value2);
+                Melviren.SceneGraphChart.Components.Color color = new Melviren.SceneGraphChart.Components.Color();
+                color.red = value.RedF;
+                color.green = value.GreenF;
+                color.blue = value.BlueF;
+                color.alpha = value.AlphaF;
+                base.PropertyMap.SetPropertyColor(name, color);
             }
         }
     }

@@ -66,39 +66,39 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                string text = base.GetQualifiedPropertyName("style");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("style");
+                if (!base.PropertyMap.IsProperty(name))
                 {
                     // The name is written to the console before UnknownProperty is thrown, even
                     // when the caller catches the exception.
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
                 // The type check runs only after the existence check, so an absent name never
                 // reports a type mismatch.
-                if (!base.PropertyMap.IsPropertyTypeLinePattern(text))
+                if (!base.PropertyMap.IsPropertyTypeLinePattern(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(Melviren.SceneGraphChart.Components.LinePattern));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(Melviren.SceneGraphChart.Components.LinePattern));
                 }
                 Melviren.SceneGraphChart.Components.LinePattern result;
-                base.PropertyMap.GetPropertyLinePattern(text, out result);
+                base.PropertyMap.GetPropertyLinePattern(name, out result);
                 return result;
             }
             set
             {
-                string text = base.GetQualifiedPropertyName("style");
+                string name = base.GetQualifiedPropertyName("style");
                 // Both checks are repeated in the setter, so an invalid write throws before the
                 // store is changed.
-                if (!base.PropertyMap.IsProperty(text))
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
-                if (!base.PropertyMap.IsPropertyTypeLinePattern(text))
+                if (!base.PropertyMap.IsPropertyTypeLinePattern(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(Melviren.SceneGraphChart.Components.LinePattern));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(Melviren.SceneGraphChart.Components.LinePattern));
                 }
-                base.PropertyMap.SetPropertyLinePattern(text, value);
+                base.PropertyMap.SetPropertyLinePattern(name, value);
             }
         }
         public PropertyName ColorName
@@ -130,18 +130,18 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                string text = base.GetQualifiedPropertyName("color");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("color");
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
-                if (!base.PropertyMap.IsPropertyTypeColor(text))
+                if (!base.PropertyMap.IsPropertyTypeColor(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(Melmedex.Utilities.Color));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(Melmedex.Utilities.Color));
                 }
                 Melviren.SceneGraphChart.Components.Color color;
-                base.PropertyMap.GetPropertyColor(text, out color);
+                base.PropertyMap.GetPropertyColor(name, out color);
                 // Each read creates a new Melmedex Color from the store's Components Color fields,
                 // so edits to the result are not saved.
                 Melmedex.Utilities.Color result = new Melmedex.Utilities.Color(color.red, color.green, color.blue, color.alpha);
@@ -149,24 +149,24 @@ namespace Melviren.SceneGraphChart.Properties
             }
             set
             {
-                string text = base.GetQualifiedPropertyName("color");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("color");
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
-                if (!base.PropertyMap.IsPropertyTypeColor(text))
+                if (!base.PropertyMap.IsPropertyTypeColor(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(Melmedex.Utilities.Color));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(Melmedex.Utilities.Color));
                 }
                 // The incoming colour is split into its float channels RedF, GreenF, BlueF and
                 // AlphaF to fill the store's own struct.
-                Melviren.SceneGraphChart.Components.Color value2 = new Melviren.SceneGraphChart.Components.Color();
-                value2.red = value.RedF;
-                value2.green = value.GreenF;
-                value2.blue = value.BlueF;
-                value2.alpha = value.AlphaF;
-                base.PropertyMap.SetPropertyColor(text, value2);
+                Melviren.SceneGraphChart.Components.Color color = new Melviren.SceneGraphChart.Components.Color();
+                color.red = value.RedF;
+                color.green = value.GreenF;
+                color.blue = value.BlueF;
+                color.alpha = value.AlphaF;
+                base.PropertyMap.SetPropertyColor(name, color);
             }
         }
         public PropertyName BaseName
@@ -198,18 +198,18 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                string text = base.GetQualifiedPropertyName("base");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("base");
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
-                if (!base.PropertyMap.IsPropertyTypeColor(text))
+                if (!base.PropertyMap.IsPropertyTypeColor(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(Melmedex.Utilities.Color));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(Melmedex.Utilities.Color));
                 }
                 Melviren.SceneGraphChart.Components.Color color;
-                base.PropertyMap.GetPropertyColor(text, out color);
+                base.PropertyMap.GetPropertyColor(name, out color);
                 // The base colour is converted like the line colour, field by field from red,
                 // green, blue and alpha.
                 Melmedex.Utilities.Color result = new Melmedex.Utilities.Color(color.red, color.green, color.blue, color.alpha);
@@ -217,24 +217,24 @@ namespace Melviren.SceneGraphChart.Properties
             }
             set
             {
-                string text = base.GetQualifiedPropertyName("base");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("base");
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
-                if (!base.PropertyMap.IsPropertyTypeColor(text))
+                if (!base.PropertyMap.IsPropertyTypeColor(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(Melmedex.Utilities.Color));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(Melmedex.Utilities.Color));
                 }
                 // The same channel copy as the colour setter keeps base and colour stored in one
                 // format.
-                Melviren.SceneGraphChart.Components.Color value2 = new Melviren.SceneGraphChart.Components.Color();
-                value2.red = value.RedF;
-                value2.green = value.GreenF;
-                value2.blue = value.BlueF;
-                value2.alpha = value.AlphaF;
-                base.PropertyMap.SetPropertyColor(text, value2);
+                Melviren.SceneGraphChart.Components.Color color = new Melviren.SceneGraphChart.Components.Color();
+                color.red = value.RedF;
+                color.green = value.GreenF;
+                color.blue = value.BlueF;
+                color.alpha = value.AlphaF;
+                base.PropertyMap.SetPropertyColor(name, color);
             }
         }
         public PropertyName WidthName
@@ -270,36 +270,36 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                string text = base.GetQualifiedPropertyName("width");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("width");
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
                 // A width entry stored with another type is rejected rather than converted, even
                 // when it holds a number.
-                if (!base.PropertyMap.IsPropertyTypeFloat(text))
+                if (!base.PropertyMap.IsPropertyTypeFloat(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(float));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(float));
                 }
                 float result;
-                base.PropertyMap.GetPropertyFloat(text, out result);
+                base.PropertyMap.GetPropertyFloat(name, out result);
                 return result;
             }
             set
             {
-                string text = base.GetQualifiedPropertyName("width");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("width");
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
-                if (!base.PropertyMap.IsPropertyTypeFloat(text))
+                if (!base.PropertyMap.IsPropertyTypeFloat(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(float));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(float));
                 }
                 // No clamping is done, so whatever float the caller gives is what gets stored.
-                base.PropertyMap.SetPropertyFloat(text, value);
+                base.PropertyMap.SetPropertyFloat(name, value);
             }
         }
         public PropertyName AntiAliasName
@@ -335,36 +335,36 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                string text = base.GetQualifiedPropertyName("antiAlias");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("antiAlias");
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
                 // An entry holding any type other than bool, numbers included, makes the read
                 // throw instead of being converted.
-                if (!base.PropertyMap.IsPropertyTypeBool(text))
+                if (!base.PropertyMap.IsPropertyTypeBool(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(bool));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(bool));
                 }
                 bool result;
-                base.PropertyMap.GetPropertyBool(text, out result);
+                base.PropertyMap.GetPropertyBool(name, out result);
                 return result;
             }
             set
             {
-                string text = base.GetQualifiedPropertyName("antiAlias");
-                if (!base.PropertyMap.IsProperty(text))
+                string name = base.GetQualifiedPropertyName("antiAlias");
+                if (!base.PropertyMap.IsProperty(name))
                 {
-                    System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                    System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                    throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
                 }
-                if (!base.PropertyMap.IsPropertyTypeBool(text))
+                if (!base.PropertyMap.IsPropertyTypeBool(name))
                 {
-                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(bool));
+                    throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(bool));
                 }
                 // The value is written only after the name and type have both been checked.
-                base.PropertyMap.SetPropertyBool(text, value);
+                base.PropertyMap.SetPropertyBool(name, value);
             }
         }
     }

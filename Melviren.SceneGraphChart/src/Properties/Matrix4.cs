@@ -160,27 +160,27 @@ namespace Melviren.SceneGraphChart.Properties
             // treated as paired with B, C and D in the products, and it does not appear as the
             // scalar term of 1-2(y²+z²).
             Quaternion quaternion = p_quaternion.Normalized;
-            double num = quaternion.A * quaternion.A;
-            double num2 = quaternion.A * quaternion.B;
-            double num3 =quaternion.A * quaternion.C;
-            double num4 = quaternion.A * quaternion.D;
-            double num5 = quaternion.B * quaternion.B;
-            double num6 = quaternion.B * quaternion.C;
-            double num7 = quaternion.B * quaternion.D;
-            double num8 = quaternion.C * quaternion.C;
-            double num9 =  quaternion.C * quaternion.D;
+            double aa = quaternion.A * quaternion.A;
+            double ab = quaternion.A * quaternion.B;
+            double ac = quaternion.A * quaternion.C;
+            double ad = quaternion.A * quaternion.D;
+            double bb = quaternion.B * quaternion.B;
+            double bc = quaternion.B * quaternion.C;
+            double bd = quaternion.B * quaternion.D;
+            double cc = quaternion.C * quaternion.C;
+            double cd = quaternion.C * quaternion.D;
             // The element at column c, row r is written to index c*4+r, so the translation ends up
             // in indices 12 to 14. All sixteen elements are assigned, so whatever the matrix held
             // before is discarded rather than combined with the rotation.
-            this[Matrix4.ColumnRow._00] =  1 - 2 * (num5 + num8);
-            this[Matrix4.ColumnRow._10] = 2 * (num2 - num9);
-            this[Matrix4.ColumnRow._20] = 2 * (num3 + num7);
-            this[Matrix4.ColumnRow._01] = 2 * (num2 + num9);
-            this[Matrix4.ColumnRow._11] = 1 - 2 * (num + num8);
-            this[Matrix4.ColumnRow._21] = 2 * (num6 - num4);
-            this[Matrix4.ColumnRow._02] =  2 * (num3 - num7);
-            this[Matrix4.ColumnRow._12] = 2 * (num6 + num4);
-            this[Matrix4.ColumnRow._22] = 1 - 2 * (num + num5);
+            this[Matrix4.ColumnRow._00] =  1 - 2 * (bb + cc);
+            this[Matrix4.ColumnRow._10] = 2 * (ab - cd);
+            this[Matrix4.ColumnRow._20] = 2 * (ac + bd);
+            this[Matrix4.ColumnRow._01] = 2 * (ab + cd);
+            this[Matrix4.ColumnRow._11] = 1 - 2 * (aa + cc);
+            this[Matrix4.ColumnRow._21] = 2 * (bc - ad);
+            this[Matrix4.ColumnRow._02] =  2 * (ac - bd);
+            this[Matrix4.ColumnRow._12] = 2 * (bc + ad);
+            this[Matrix4.ColumnRow._22] = 1 - 2 * (aa + bb);
             this[Matrix4.ColumnRow._03] =  0;
             this[Matrix4.ColumnRow._13] = 0;
             this[Matrix4.ColumnRow._23] = 0;
@@ -227,10 +227,7 @@ namespace Melviren.SceneGraphChart.Properties
         /// <returns></returns>
         public static Matrix4 operator *(Matrix4 p_A, Matrix4 p_B)
         {
-            Matrix4 matrix;
-            matrix = Matrix4.Zero();
-            Matrix4 matrix4 = p_A;
-            Matrix4 matrix41 = p_B;
+            Matrix4 matrix = Matrix4.Zero();
             for (int i = 0; i < 4; i++)
             {
                 for (int j = 0; j < 4; j++)
@@ -241,8 +238,7 @@ namespace Melviren.SceneGraphChart.Properties
                         // zeroed result. The result is always a new instance, so an operand that
                         // is also used as the output is never overwritten partway through.
                         Matrix4.RowColAccess rowCol = matrix.RowCol;
-                        double num = rowCol[i, j] + matrix4.RowCol[i, k] * matrix41.RowCol[k, j];
-                        rowCol[i, j] = num;
+                        rowCol[i, j] += p_A.RowCol[i, k] * p_B.RowCol[k, j];
                     }
                 }
             }
@@ -437,10 +433,10 @@ namespace Melviren.SceneGraphChart.Properties
             // operand equals only another null.
             if (object.ReferenceEquals(lhs, null) || object.ReferenceEquals(rhs, null))
                 return object.ReferenceEquals(lhs, rhs);
-            double num = 1E-06;
+            double tolerance = 1E-06;
             for (int i = 0; i < 16; i++)
             {
-                if (Math.Abs(lhs._array[i] - rhs._array[i]) > num)
+                if (Math.Abs(lhs._array[i] - rhs._array[i]) > tolerance)
                 {
                     return false;
                 }
@@ -459,10 +455,10 @@ namespace Melviren.SceneGraphChart.Properties
             // in the other to keep them exact negations.
             if (object.ReferenceEquals(lhs, null) || object.ReferenceEquals(rhs, null))
                 return !object.ReferenceEquals(lhs, rhs);
-            double num = 1E-06;
+            double tolerance = 1E-06;
             for (int i = 0; i < 16; i++)
             {
-                if (Math.Abs(lhs._array[i] - rhs._array[i]) > num)
+                if (Math.Abs(lhs._array[i] - rhs._array[i]) > tolerance)
                 {
                     return true;
                 }
@@ -483,7 +479,7 @@ namespace Melviren.SceneGraphChart.Properties
             }
             // Equality is tolerance-based, and GetHashCode is not overridden. Do not use Matrix4
             // as a key in a hash-based collection.
-            return (o is Matrix4 ? (Matrix4)this == (Matrix4)o : false);
+            return (o is Matrix4 ? this == (Matrix4)o : false);
         }
 
         /// <summary>

@@ -56,17 +56,17 @@ namespace Melviren.SceneGraphChart.Properties
         }
         private string CheckedName(string p_label)
         {
-            string text = base.GetQualifiedPropertyName(p_label);
-            if (!base.PropertyMap.IsProperty(text))
+            string name = base.GetQualifiedPropertyName(p_label);
+            if (!base.PropertyMap.IsProperty(name))
             {
-                System.Console.WriteLine("Node does not contain a property with name {0}", text);
-                throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(text);
+                System.Console.WriteLine("Node does not contain a property with name {0}", name);
+                throw new Melviren.SceneGraphChart.Nodes.Node.UnknownProperty(name);
             }
-            if (!base.PropertyMap.IsPropertyTypeString(text))
+            if (!base.PropertyMap.IsPropertyTypeString(name))
             {
-                throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(text, typeof(char));
+                throw new Melviren.SceneGraphChart.Nodes.Node.InvalidPropertyType(name, typeof(char));
             }
-            return text;
+            return name;
         }
         private char GetChar(string p_label)
         {
