@@ -153,9 +153,9 @@ namespace Melviren.SceneGraphChart.Core
                 {
                     throw new Node.InvalidPropertyType(propName, typeof(LocaleLanguage));
                 }
-                LocaleLanguage gc;
-                PropertyMap.GetPropertyLocaleLanguage(propName, out gc);
-                return gc;
+                LocaleLanguage language;
+                PropertyMap.GetPropertyLocaleLanguage(propName, out language);
+                return language;
             }
             set
             {

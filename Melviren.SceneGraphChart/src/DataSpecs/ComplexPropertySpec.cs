@@ -384,8 +384,8 @@ namespace Melviren.SceneGraphChart.DataSpecs
             // Holds the replacement for the one member named by the path. All other members are
             // filled in from the current object further down.
             var valuesForConstructor = new Dictionary<string, object>();
-            string partName, partSancestors;
-            if (ParseMemberPath(p_memberPath, out partName, out partSancestors))
+            string partName, partAncestors;
+            if (ParseMemberPath(p_memberPath, out partName, out partAncestors))
             {
                 // identify existing member - creating shallow copies of anything other than the member of interest
                 var mbr = GetMember(partName);
@@ -399,21 +399,21 @@ namespace Melviren.SceneGraphChart.DataSpecs
                 // A nested path is first applied inside the member. If the member is itself
                 // immutable it is rebuilt recursively; otherwise it is mutated in place and the
                 // same object is reused.
-                if (!String.IsNullOrEmpty(partSancestors))
+                if (!String.IsNullOrEmpty(partAncestors))
                 {
                     if (mbr is INodeComplexPropertySpec)
                     {
                         INodeComplexPropertySpec immut = mbr as INodeComplexPropertySpec;
                         if (immut.HasImmutableDeclaredType)
                         {
-                            newObj = immut.SetImmutableDeclaredObjectProperty(existingObj, partSancestors, p_propertyValue);
+                            newObj = immut.SetImmutableDeclaredObjectProperty(existingObj, partAncestors, p_propertyValue);
                             knownProperty = true;
                         }
                     }
                     if (!knownProperty)
                     {
                         newObj = existingObj;
-                        mbr.SetObjectMemberValueIncludingPersistentOnly(newObj, partSancestors, p_propertyValue);
+                        mbr.SetObjectMemberValueIncludingPersistentOnly(newObj, partAncestors, p_propertyValue);
                         knownProperty = true;
                     }
                 }

@@ -297,10 +297,10 @@ namespace Melviren.SceneGraphChart.Nodes
 			_model.GetRefNodes(p_name, out list);
 			if (list != null)
 			{
-				ListCpp<INode> scharts = new ListCpp<INode>(list);
-				foreach (INode chart in scharts)
+				ListCpp<INode> refNodes = new ListCpp<INode>(list);
+				foreach (INode refNode in refNodes)
 				{
-					Node node = NodeFactory.StaticCreate(chart);
+					Node node = NodeFactory.StaticCreate(refNode);
 					if (!(node is T))
 						throw (new InvalidCastException(string.Format("Referenced node is not of type {0}", typeof(T))));
 					yield return (node as T);

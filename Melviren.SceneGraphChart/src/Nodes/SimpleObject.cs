@@ -759,9 +759,9 @@ public class SimpleObject : Melviren.SceneGraphChart.Nodes.Node
         {
 			// Only the first referenced item is returned, and any others are ignored. When there
 			// are no references, the result is null.
-			foreach(Melviren.SceneGraphChart.Nodes.Symbol item_Melviren in GetRefItems<Melviren.SceneGraphChart.Nodes.Symbol>("shape"))
+			foreach(Melviren.SceneGraphChart.Nodes.Symbol symbol in GetRefItems<Melviren.SceneGraphChart.Nodes.Symbol>("shape"))
 			{
-					return item_Melviren;
+					return symbol;
 			}
 			return null;
 		}

@@ -114,14 +114,13 @@ namespace Melviren.SceneGraphChart.Nodes
                 // The items are added through the typed ListCpp wrapper, but it is the underlying
                 // VariantColl that is handed to SetPropertyDoubleList. An empty sequence stores an
                 // empty list.
-                IListCpp lstValue_2 = new VariantColl();
-                ListCpp<double> lstValue = new ListCpp<double>(lstValue_2);
-                foreach (double lstValue_temp in value)
+                IListCpp vList = new VariantColl();
+                ListCpp<double> cppList = new ListCpp<double>(vList);
+                foreach (double val in value)
                 {
-                    double lstValue_item = lstValue_temp;
-                    lstValue.Add(lstValue_item);
+                    cppList.Add(val);
                 }
-                base.PropertyMap.SetPropertyDoubleList(propertyName, lstValue_2);
+                base.PropertyMap.SetPropertyDoubleList(propertyName, vList);
             }
         }
 

@@ -199,9 +199,8 @@ namespace Melviren.SceneGraphChart.Properties
                 // An empty sequence stores an empty list, and a null one throws in the loop.
                 IListCpp vList = new VariantColl();
                 var cppList = new ListCpp<double>(vList);
-                double innerValue;
                 foreach(var val in value)
-                { innerValue = (double)val; cppList.Add(innerValue); }
+                { cppList.Add(val); }
                 PropertyMap.SetPropertyDoubleList(name, vList);
             }
         }
