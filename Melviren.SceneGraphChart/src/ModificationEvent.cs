@@ -43,8 +43,7 @@ namespace Melviren.SceneGraphChart
     {
       get
       {
-        Properties.PropertyName name = new Properties.PropertyName(this._name);
-        return name;
+        return new Properties.PropertyName(this._name);
       }
     }
 

@@ -52,8 +52,7 @@ public class QueryByNodePath
 		if (node == null)
 			return null;
 
-		Node n = factory.Create(node);
-		return n;
+		return factory.Create(node);
 	}
 
 	/// <summary>

@@ -274,8 +274,7 @@ namespace Melviren.SceneGraphChart
 			DeviceVersion deviceVersion;
 			_device.GetDeviceVersion(deviceVersionId, out deviceVersion);
 			// Only the major, minor and patch fields are copied from the native version.
-			Device.Version version = new Device.Version(deviceVersion.major, deviceVersion.minor, deviceVersion.patch);
-			return version;
+			return new Device.Version(deviceVersion.major, deviceVersion.minor, deviceVersion.patch);
 		}
 		
 		internal Vendor QueryDeviceVendor()

@@ -30,8 +30,7 @@ namespace Melviren.SceneGraphChart.Core
         public PropertyName PreferredName
         {
             get { 
-                    PropertyName propName = new PropertyName(GetQualifiedPropertyName("preferred"));
-                    return propName;
+                    return new PropertyName(GetQualifiedPropertyName("preferred"));
                 }
         }
         /// <summary>
@@ -81,8 +80,7 @@ namespace Melviren.SceneGraphChart.Core
         public PropertyName InvariantName
         {
             get { 
-                    PropertyName propName = new PropertyName(GetQualifiedPropertyName("invariant"));
-                    return propName;
+                    return new PropertyName(GetQualifiedPropertyName("invariant"));
                 }
         }
         public void InvariantReset()
@@ -115,8 +113,7 @@ namespace Melviren.SceneGraphChart.Core
         public PropertyName LanguageName
         {
             get { 
-                    PropertyName propName = new PropertyName(GetQualifiedPropertyName("language"));
-                    return propName;
+                    return new PropertyName(GetQualifiedPropertyName("language"));
                 }
         }
         public void LanguageReset()
@@ -177,8 +174,7 @@ namespace Melviren.SceneGraphChart.Core
         public PropertyName CultureName
         {
             get { 
-                    PropertyName propName = new PropertyName(GetQualifiedPropertyName("culture"));
-                    return propName;
+                    return new PropertyName(GetQualifiedPropertyName("culture"));
                 }
         }
         public void CultureReset()

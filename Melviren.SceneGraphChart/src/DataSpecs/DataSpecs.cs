@@ -505,8 +505,7 @@ namespace Melviren.SceneGraphChart.DataSpecs
             // in order to avoid ambiguity between EITHER passing the object[] directly to CreateInstance
             // version of the API or interpreting it as a paramter to the CreateInstance() constructor call.
             // By converting it to object[] prior to the call we avoid interpreting it as the *constructor args* vs the object creation call.
-            var newVec = Activator.CreateInstance(SystemType, arrayAsObj);
-            return newVec;
+            return Activator.CreateInstance(SystemType, arrayAsObj);
         }
 
         /// <summary>Overrides the default for TypeSpec since immutable classes may be generated. </summary>

@@ -45,8 +45,7 @@ namespace Melviren.SceneGraphChart.DataSpecs
                     // InvalidCastException is thrown.
                     double val = Convert.ToDouble(InvokeGetMember(valueType, p_value, "Value"));
                     string unit = (string)InvokeGetMember(valueType, p_value, "Unit");
-                    var retval = new Melmedex.Core.Units.Quantity(val, unit);
-                    return retval;
+                    return new Melmedex.Core.Units.Quantity(val, unit);
                 }
             }
             return base.ConvertToImplementationType(p_value, p_context);
@@ -60,8 +59,7 @@ namespace Melviren.SceneGraphChart.DataSpecs
                 var args = new object[] {quant.Value, quant.Unit};
                 // The declared type needs a public constructor taking (value, unit) in that order.
                 // A null p_value fails at the member access above.
-                object declaredInstance = Activator.CreateInstance(QuantityDeclaredType, args);
-                return declaredInstance;
+                return Activator.CreateInstance(QuantityDeclaredType, args);
             }
             // Only the core Quantity type can be converted back; any other member type throws.
             throw (new FormatException(String.Format("QuantitySpec<{0}>: ConvertToDeclaredType: Unexpected type {1}",

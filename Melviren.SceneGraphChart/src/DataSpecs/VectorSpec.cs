@@ -48,8 +48,7 @@ namespace Melviren.SceneGraphChart.DataSpecs
             // gives VectorSpec<float>.
             Type generic = typeof(VectorSpec<>);
             Type[] args = new Type[] { p_elementType };
-            Type result = generic.MakeGenericType(args);
-            return result;
+            return generic.MakeGenericType(args);
         }
 
         public VectorSpecAttribute(Type p_elementType)

@@ -29,8 +29,7 @@ namespace Melviren.SceneGraphChart.Events
 			get 
 			{
 				// A new PropertyName is built on every read and nothing is cached.
-				PropertyName name = new PropertyName(GetQualifiedPropertyName("color"));
-				return name;
+				return new PropertyName(GetQualifiedPropertyName("color"));
 			}
 		}
 

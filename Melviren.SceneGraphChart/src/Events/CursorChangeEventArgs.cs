@@ -33,8 +33,7 @@ namespace Melviren.SceneGraphChart.Events
             {
                 get 
                 {
-                    PropertyName name = new PropertyName(GetQualifiedPropertyName("cursorType"));
-                    return name;
+                    return new PropertyName(GetQualifiedPropertyName("cursorType"));
                 }
             }
 

@@ -25,8 +25,7 @@ namespace Melviren.SceneGraphChart.Events
         {
             get
             {
-                PropertyName name = new PropertyName(GetQualifiedPropertyName("created"));
-                return name;
+                return new PropertyName(GetQualifiedPropertyName("created"));
             }
         }
 
@@ -70,8 +69,7 @@ namespace Melviren.SceneGraphChart.Events
         {
             get
             {
-                PropertyName name = new PropertyName(GetQualifiedPropertyName("deleted"));
-                return name;
+                return new PropertyName(GetQualifiedPropertyName("deleted"));
             }
         }
 

@@ -23,8 +23,7 @@ namespace Melviren.SceneGraphChart.Events
         {
             get 
             {
-                PropertyName name = new PropertyName(GetQualifiedPropertyName("boundingBox"));
-                return name;
+                return new PropertyName(GetQualifiedPropertyName("boundingBox"));
             }
         }
 

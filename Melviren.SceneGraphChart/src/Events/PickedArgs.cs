@@ -24,8 +24,7 @@ namespace Melviren.SceneGraphChart.Events
 		{
 			get 
 			{
-				PropertyName name = new PropertyName(GetQualifiedPropertyName("location"));
-				return name;
+				return new PropertyName(GetQualifiedPropertyName("location"));
 			}
 		}
 
@@ -71,8 +70,7 @@ namespace Melviren.SceneGraphChart.Events
 		{
 			get 
 			{
-				PropertyName name = new PropertyName(GetQualifiedPropertyName("screenPos"));
-				return name;
+				return new PropertyName(GetQualifiedPropertyName("screenPos"));
 			}
 		}
 		

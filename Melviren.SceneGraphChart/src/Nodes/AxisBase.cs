@@ -39,8 +39,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "invert" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 
@@ -137,8 +136,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "color" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 
@@ -195,8 +193,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "grid" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 
@@ -244,8 +241,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "text" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 
@@ -292,8 +288,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "allowPan" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 
@@ -372,8 +367,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "allowZoom" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 
@@ -452,8 +446,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "enableFilters" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 

@@ -33,8 +33,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "quantityType" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 
@@ -114,8 +113,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "unit" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 
@@ -195,8 +193,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "range" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 
@@ -299,8 +296,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "logrithmic" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 

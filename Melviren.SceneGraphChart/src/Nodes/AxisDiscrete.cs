@@ -27,8 +27,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "range" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 
@@ -77,8 +76,7 @@ namespace Melviren.SceneGraphChart.Nodes
 
                 Components.MinMaxUint p_val;
                 PropertyMap.GetPropertyMinMaxUint( p_name, out p_val );
-                Properties.MinMax<uint> p = new Properties.MinMax<uint>( p_val.min, p_val.max );
-                return p;
+                return new Properties.MinMax<uint>( p_val.min, p_val.max );
             }
             set
             {
@@ -106,8 +104,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {
                 string p_name = GetQualifiedPropertyName( "axisLabels" );
-                Properties.PropertyName p = new Properties.PropertyName( p_name );
-                return p;
+                return new Properties.PropertyName( p_name );
             }
         }
 

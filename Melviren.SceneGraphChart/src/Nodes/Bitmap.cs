@@ -18,8 +18,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get 
 			{
-				PropertyName name = new PropertyName(GetQualifiedPropertyName("imageFilePath"));
-				return name;
+				return new PropertyName(GetQualifiedPropertyName("imageFilePath"));
 			}
         
             }

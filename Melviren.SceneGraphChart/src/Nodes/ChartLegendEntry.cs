@@ -35,8 +35,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                PropertyName name = new PropertyName(base.GetQualifiedPropertyName("drawLine"));
-                return name;
+                return new PropertyName(base.GetQualifiedPropertyName("drawLine"));
             }
         }
 
@@ -119,8 +118,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                PropertyName name = new PropertyName(base.GetQualifiedPropertyName("drawSymbol"));
-                return name;
+                return new PropertyName(base.GetQualifiedPropertyName("drawSymbol"));
             }
         }
 
@@ -191,8 +189,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                PropertyName name = new PropertyName(base.GetQualifiedPropertyName("drawFill"));
-                return name;
+                return new PropertyName(base.GetQualifiedPropertyName("drawFill"));
             }
         }
 
@@ -263,8 +260,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                PropertyName name = new PropertyName(base.GetQualifiedPropertyName("drawLabel"));
-                return name;
+                return new PropertyName(base.GetQualifiedPropertyName("drawLabel"));
             }
         }
 

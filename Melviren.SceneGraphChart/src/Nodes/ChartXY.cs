@@ -43,8 +43,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                PropertyName name = new PropertyName(base.GetQualifiedPropertyName("text"));
-                return name;
+                return new PropertyName(base.GetQualifiedPropertyName("text"));
             }
         }
 
@@ -91,8 +90,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                PropertyName name = new PropertyName(base.GetQualifiedPropertyName("crosshairs"));
-                return name;
+                return new PropertyName(base.GetQualifiedPropertyName("crosshairs"));
             }
         }
 

@@ -28,8 +28,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                PropertyName name = new PropertyName(base.GetQualifiedPropertyName("markerValue"));
-                return name;
+                return new PropertyName(base.GetQualifiedPropertyName("markerValue"));
             }
         }
 
@@ -112,8 +111,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                PropertyName name = new PropertyName(base.GetQualifiedPropertyName("line"));
-                return name;
+                return new PropertyName(base.GetQualifiedPropertyName("line"));
             }
         }
 

@@ -156,8 +156,7 @@ namespace Melviren.SceneGraphChart.Nodes {
             }
             foreach (ConstructorInfo ci in constructors) {
                 if (ci.GetParameters().Length == 1 && ci.GetParameters()[0].ParameterType == typeof(INode)) {
-                    Node created = ci.Invoke(new object[] { comNode }) as Node;
-                    return created;
+                    return ci.Invoke(new object[] { comNode }) as Node;
                 }
             }
             throw new Exception(string.Format("NodeTypeRegistrar: {0} No C# node constructor found that takes INode", type));
@@ -177,8 +176,7 @@ namespace Melviren.SceneGraphChart.Nodes {
             // Create underlying COM node
             INode comNode = factoryEntry.factory.Create();
             // Invoke C# constructor
-            Node node = factoryEntry.constructor(comNode);
-            return node;
+            return factoryEntry.constructor(comNode);
         }
 
         public NodeT Create<NodeT>() where NodeT : Node {

@@ -53,8 +53,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		{
 			get 
 			{
-				var retval = new PropertyName ( GetQualifiedPropertyName ( "color" ) );
-				return retval;
+				return new PropertyName ( GetQualifiedPropertyName ( "color" ) );
 			}
 		}
 		public void ColorReset()
@@ -103,8 +102,7 @@ namespace Melviren.SceneGraphChart.Nodes
 				// The engine colour is copied field by field into a new Melmedex.Utilities.Color,
 				// so changing the returned value does not change the node. Reassign Color to apply
 				// an edit.
-				var retval = new Melmedex.Utilities.Color ( tvalue.red, tvalue.green, tvalue.blue, tvalue.alpha );
-				return retval;
+				return new Melmedex.Utilities.Color ( tvalue.red, tvalue.green, tvalue.blue, tvalue.alpha );
 			}
 			set 
 			{
@@ -133,8 +131,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		{
 			get 
 			{
-				var retval = new PropertyName ( GetQualifiedPropertyName ( "outlineColor" ) );
-				return retval;
+				return new PropertyName ( GetQualifiedPropertyName ( "outlineColor" ) );
 			}
 		}
 		public void OutlineColorReset()
@@ -168,8 +165,7 @@ namespace Melviren.SceneGraphChart.Nodes
 				}
 				Melviren.SceneGraphChart.Components.Color tvalue;
 				PropertyMap.GetPropertyColor ( key, out tvalue ); 
-				var retval = new Melmedex.Utilities.Color ( tvalue.red, tvalue.green, tvalue.blue, tvalue.alpha );
-				return retval;
+				return new Melmedex.Utilities.Color ( tvalue.red, tvalue.green, tvalue.blue, tvalue.alpha );
 			}
 			set 
 			{
@@ -193,8 +189,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		{
 			get 
 			{
-				var retval = new PropertyName ( GetQualifiedPropertyName ( "colorMap" ) );
-				return retval;
+				return new PropertyName ( GetQualifiedPropertyName ( "colorMap" ) );
 			}
 		}
 		public void ColorMapReset()
@@ -236,8 +231,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		{
 			get 
 			{
-				var retval = new PropertyName ( GetQualifiedPropertyName ( "pointSize" ) );
-				return retval;
+				return new PropertyName ( GetQualifiedPropertyName ( "pointSize" ) );
 			}
 		}
 		public void PointSizeReset()
@@ -293,8 +287,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		{
 			get 
 			{
-				var retval = new PropertyName ( GetQualifiedPropertyName ( "pointPattern" ) );
-				return retval;
+				return new PropertyName ( GetQualifiedPropertyName ( "pointPattern" ) );
 			}
 		}
 		public void PointPatternReset()
@@ -349,8 +342,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		{
 			get 
 			{
-				var retval = new PropertyName ( GetQualifiedPropertyName ( "lineWidth" ) );
-				return retval;
+				return new PropertyName ( GetQualifiedPropertyName ( "lineWidth" ) );
 			}
 		}
 		public void LineWidthReset()
@@ -405,8 +397,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		{
 			get 
 			{
-				var retval = new PropertyName ( GetQualifiedPropertyName ( "lineAntiAlias" ) );
-				return retval;
+				return new PropertyName ( GetQualifiedPropertyName ( "lineAntiAlias" ) );
 			}
 		}
 		public void LineAntiAliasReset()
@@ -461,8 +452,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		{
 			get 
 			{
-				var retval = new PropertyName ( GetQualifiedPropertyName ( "linePattern" ) );
-				return retval;
+				return new PropertyName ( GetQualifiedPropertyName ( "linePattern" ) );
 			}
 		}
 		public void LinePatternReset()
@@ -517,8 +507,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		{
 			get 
 			{
-				var retval = new PropertyName ( GetQualifiedPropertyName ( "polygonAntiAlias" ) );
-				return retval;
+				return new PropertyName ( GetQualifiedPropertyName ( "polygonAntiAlias" ) );
 			}
 		}
 		public void PolygonAntiAliasReset()
@@ -571,8 +560,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		{
 			get 
 			{
-				var retval = new PropertyName ( GetQualifiedPropertyName ( "polygonFillPattern" ) );
-				return retval;
+				return new PropertyName ( GetQualifiedPropertyName ( "polygonFillPattern" ) );
 			}
 		}
 		public void PolygonFillPatternReset()
@@ -627,8 +615,7 @@ namespace Melviren.SceneGraphChart.Nodes
 		{
 			get 
 			{
-				var retval = new PropertyName ( GetQualifiedPropertyName ( "polygonOffset" ) );
-				return retval;
+				return new PropertyName ( GetQualifiedPropertyName ( "polygonOffset" ) );
 			}
 		}
 		public void PolygonOffsetReset()

@@ -39,8 +39,7 @@ public class SimpleObject : Melviren.SceneGraphChart.Nodes.Node
 	{
     	get
     	{
-    		Melviren.SceneGraphChart.Properties.PropertyName _result = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("color"));
-    		return _result;
+    		return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("color"));
     	}
     }
 
@@ -105,8 +104,7 @@ public class SimpleObject : Melviren.SceneGraphChart.Nodes.Node
 
     		// Channels are copied in red, green, blue, alpha order. Keep this order in line with
     		// the constructor's parameters.
-    		Melmedex.Utilities.Color _result = new Melmedex.Utilities.Color(p_value.red, p_value.green, p_value.blue, p_value.alpha);
-    		return _result;
+    		return new Melmedex.Utilities.Color(p_value.red, p_value.green, p_value.blue, p_value.alpha);
     	}
     	set
     	{
@@ -139,8 +137,7 @@ public class SimpleObject : Melviren.SceneGraphChart.Nodes.Node
 	{
     	get
     	{
-    		Melviren.SceneGraphChart.Properties.PropertyName _result = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("animate"));
-    		return _result;
+    		return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("animate"));
     	}
     }
 
@@ -214,8 +211,7 @@ public class SimpleObject : Melviren.SceneGraphChart.Nodes.Node
 	{
     	get
     	{
-    		Melviren.SceneGraphChart.Properties.PropertyName _result = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("pickable"));
-    		return _result;
+    		return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("pickable"));
     	}
     }
 
@@ -286,8 +282,7 @@ public class SimpleObject : Melviren.SceneGraphChart.Nodes.Node
 	{
     	get
     	{
-    		Melviren.SceneGraphChart.Properties.PropertyName _result = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("origin"));
-    		return _result;
+    		return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("origin"));
     	}
     }
 
@@ -372,8 +367,7 @@ public class SimpleObject : Melviren.SceneGraphChart.Nodes.Node
 	{
     	get
     	{
-    		Melviren.SceneGraphChart.Properties.PropertyName _result = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("offset"));
-    		return _result;
+    		return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("offset"));
     	}
     }
 
@@ -449,8 +443,7 @@ public class SimpleObject : Melviren.SceneGraphChart.Nodes.Node
 	{
     	get
     	{
-    		Melviren.SceneGraphChart.Properties.PropertyName _result = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("orientation"));
-    		return _result;
+    		return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("orientation"));
     	}
     }
 
@@ -526,8 +519,7 @@ public class SimpleObject : Melviren.SceneGraphChart.Nodes.Node
 	{
     	get
     	{
-    		Melviren.SceneGraphChart.Properties.PropertyName _result = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("size"));
-    		return _result;
+    		return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("size"));
     	}
     }
 
@@ -603,8 +595,7 @@ public class SimpleObject : Melviren.SceneGraphChart.Nodes.Node
 	{
     	get
     	{
-    		Melviren.SceneGraphChart.Properties.PropertyName _result = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("sizeDefinition"));
-    		return _result;
+    		return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("sizeDefinition"));
     	}
     }
 
@@ -678,8 +669,7 @@ public class SimpleObject : Melviren.SceneGraphChart.Nodes.Node
 	{
     	get
     	{
-    		Melviren.SceneGraphChart.Properties.PropertyName _result = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("renderWhenOccluded"));
-    		return _result;
+    		return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("renderWhenOccluded"));
     	}
     }
 

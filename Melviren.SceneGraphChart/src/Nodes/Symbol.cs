@@ -24,8 +24,7 @@ public class Symbol : Melviren.SceneGraphChart.Nodes.Node
 	{
     	get
     	{
-    		Melviren.SceneGraphChart.Properties.PropertyName _result = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("shape"));
-    		return _result;
+    		return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("shape"));
     	}
     }
 
@@ -102,8 +101,7 @@ public class Symbol : Melviren.SceneGraphChart.Nodes.Node
 	{
     	get
     	{
-    		Melviren.SceneGraphChart.Properties.PropertyName _result = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("customShapeFilePath"));
-    		return _result;
+    		return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("customShapeFilePath"));
     	}
     }
 

@@ -54,8 +54,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                PropertyName name = new PropertyName(base.GetQualifiedPropertyName("data"));
-                return name;
+                return new PropertyName(base.GetQualifiedPropertyName("data"));
             }
         }
 
@@ -128,8 +127,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {
-                PropertyName name = new PropertyName(base.GetQualifiedPropertyName("unit"));
-                return name;
+                return new PropertyName(base.GetQualifiedPropertyName("unit"));
             }
         }
 

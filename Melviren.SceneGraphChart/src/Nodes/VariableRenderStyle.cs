@@ -44,8 +44,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {    
-                Melviren.SceneGraphChart.Properties.PropertyName pName = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("style"));
-                return pName;
+                return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("style"));
             }
         }
         public void StyleReset()
@@ -118,8 +117,7 @@ namespace Melviren.SceneGraphChart.Nodes
             {    
                 // Like StyleName, this qualifies the name through the node, while the ColorMap
                 // wrapper below is given the bare "colorMap".
-                Melviren.SceneGraphChart.Properties.PropertyName pName = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("colorMap"));
-                return pName;
+                return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("colorMap"));
             }
         }
         public void ColorMapReset()
@@ -164,8 +162,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {    
-                Melviren.SceneGraphChart.Properties.PropertyName pName = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("line"));
-                return pName;
+                return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("line"));
             }
         }
         public void LineReset()
@@ -208,8 +205,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {    
-                Melviren.SceneGraphChart.Properties.PropertyName pName = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("fill"));
-                return pName;
+                return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("fill"));
             }
         }
         public void FillReset()
@@ -251,8 +247,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {    
-                Melviren.SceneGraphChart.Properties.PropertyName pName = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("bar"));
-                return pName;
+                return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("bar"));
             }
         }
         public void BarReset()
@@ -294,8 +289,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {    
-                Melviren.SceneGraphChart.Properties.PropertyName pName = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("symbol"));
-                return pName;
+                return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("symbol"));
             }
         }
         public void SymbolReset()
@@ -337,8 +331,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {    
-                Melviren.SceneGraphChart.Properties.PropertyName pName = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("text"));
-                return pName;
+                return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("text"));
             }
         }
         public void TextReset()

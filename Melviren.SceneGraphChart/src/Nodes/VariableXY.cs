@@ -30,8 +30,7 @@ namespace Melviren.SceneGraphChart.Nodes
             get
             {    
                 // Builds a new PropertyName per call from the qualified "relativeOrder".
-                Melviren.SceneGraphChart.Properties.PropertyName pName = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("relativeOrder"));
-                return pName;
+                return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("relativeOrder"));
             }
         }
         public void RelativeOrderReset()
@@ -101,8 +100,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {    
-                Melviren.SceneGraphChart.Properties.PropertyName pName = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("pickable"));
-                return pName;
+                return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("pickable"));
             }
         }
         public void PickableReset()
@@ -166,8 +164,7 @@ namespace Melviren.SceneGraphChart.Nodes
         {
             get
             {    
-                Melviren.SceneGraphChart.Properties.PropertyName pName = new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("axes"));
-                return pName;
+                return new Melviren.SceneGraphChart.Properties.PropertyName(GetQualifiedPropertyName("axes"));
             }
         }
         public void AxesReset()

@@ -45,8 +45,7 @@ namespace Melviren.SceneGraphChart.Properties
 			{
 				// A new PropertyName is built from the qualified name on every read, so two reads
 				// return two distinct objects.
-				PropertyName name = new PropertyName(GetQualifiedPropertyName("width"));
-				return name;
+				return new PropertyName(GetQualifiedPropertyName("width"));
 			}
 		}
 
@@ -147,8 +146,7 @@ namespace Melviren.SceneGraphChart.Properties
 		{
 			get
 			{
-				PropertyName name = new PropertyName(GetQualifiedPropertyName("offset"));
-				return name;
+				return new PropertyName(GetQualifiedPropertyName("offset"));
 			}
 		}
 
@@ -241,8 +239,7 @@ namespace Melviren.SceneGraphChart.Properties
 		{
 			get
 			{
-				PropertyName name = new PropertyName(GetQualifiedPropertyName("topSize"));
-				return name;
+				return new PropertyName(GetQualifiedPropertyName("topSize"));
 			}
 		}
 
@@ -334,8 +331,7 @@ namespace Melviren.SceneGraphChart.Properties
 		{
 			get
 			{
-				PropertyName name = new PropertyName(GetQualifiedPropertyName("topColor"));
-				return name;
+				return new PropertyName(GetQualifiedPropertyName("topColor"));
 			}
 		}
 
@@ -399,8 +395,7 @@ namespace Melviren.SceneGraphChart.Properties
 				PropertyMap.GetPropertyColor(propName, out values);
 				// The map returns its own colour struct. Its four channels are passed to the
 				// utility colour in red, green, blue, alpha order.
-				var values2 = new Melmedex.Utilities.Color(values.red,values.green,values.blue,values.alpha);
-				return values2;
+				return new Melmedex.Utilities.Color(values.red,values.green,values.blue,values.alpha);
 			}
 			set
 			{

@@ -103,8 +103,7 @@ namespace Melviren.SceneGraphChart.Properties
             get
             {
                 // A new struct is built on every read, so changes to it never reach this object.
-                Melviren.SceneGraphChart.Components.Color3 value = this.ToMelvirenColor3();
-                return value;
+                return this.ToMelvirenColor3();
             }
         }
         /// <summary>

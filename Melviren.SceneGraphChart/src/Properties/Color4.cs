@@ -98,8 +98,7 @@ namespace Melviren.SceneGraphChart.Properties
             get
             {
                 // A new struct is built on every read, so changing it never affects this object.
-                Melviren.SceneGraphChart.Components.Color4 value = this.ToMelvirenColor4();
-                return value;
+                return this.ToMelvirenColor4();
             }
         }
         /// <summary>

@@ -326,8 +326,7 @@ namespace Melviren.SceneGraphChart.Properties
                 // alpha included.
                 Melviren.SceneGraphChart.Components.Color result;
                 PropertyMap.GetPropertyColor(name, out result);
-                var _result = new Melmedex.Utilities.Color(result.red, result.green, result.blue, result.alpha);
-                return _result;
+                return new Melmedex.Utilities.Color(result.red, result.green, result.blue, result.alpha);
             }
             set
             {
@@ -404,8 +403,7 @@ namespace Melviren.SceneGraphChart.Properties
                 // Same as MinClampColor: all four channels, alpha included, are copied out.
                 Melviren.SceneGraphChart.Components.Color result;
                 PropertyMap.GetPropertyColor(name, out result);
-                var _result = new Melmedex.Utilities.Color(result.red, result.green, result.blue, result.alpha);
-                return _result;
+                return new Melmedex.Utilities.Color(result.red, result.green, result.blue, result.alpha);
             }
             set
             {

@@ -37,8 +37,7 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                PropertyName p_name = new PropertyName(this.GetQualifiedPropertyName("style"));
-                return p_name;
+                return new PropertyName(this.GetQualifiedPropertyName("style"));
             }
         }
         public void StyleReset()
@@ -106,8 +105,7 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                PropertyName p_name = new PropertyName(this.GetQualifiedPropertyName("color"));
-                return p_name;
+                return new PropertyName(this.GetQualifiedPropertyName("color"));
             }
         }
         public void ColorReset()
@@ -148,8 +146,7 @@ namespace Melviren.SceneGraphChart.Properties
                 // The store keeps its own Color struct, so each read builds a new Melmedex Color
                 // from its red, green, blue and alpha fields; changing the returned object does
                 // not write back.
-                Melmedex.Utilities.Color result = new Melmedex.Utilities.Color(color.red, color.green, color.blue, color.alpha);
-                return result;
+                return new Melmedex.Utilities.Color(color.red, color.green, color.blue, color.alpha);
             }
             set
             {
@@ -178,8 +175,7 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                PropertyName p_name = new PropertyName(this.GetQualifiedPropertyName("base"));
-                return p_name;
+                return new PropertyName(this.GetQualifiedPropertyName("base"));
             }
         }
         public void BaseReset()
@@ -217,8 +213,7 @@ namespace Melviren.SceneGraphChart.Properties
                 base.PropertyMap.GetPropertyColor(name, out color);
                 // The base colour is converted the same way as the main colour, so both round-trip
                 // through the same four float channels.
-                Melmedex.Utilities.Color result = new Melmedex.Utilities.Color(color.red, color.green, color.blue, color.alpha);
-                return result;
+                return new Melmedex.Utilities.Color(color.red, color.green, color.blue, color.alpha);
             }
             set
             {

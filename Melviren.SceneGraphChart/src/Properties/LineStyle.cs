@@ -38,8 +38,7 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                PropertyName p_name = new PropertyName(this.GetQualifiedPropertyName("style"));
-                return p_name;
+                return new PropertyName(this.GetQualifiedPropertyName("style"));
             }
         }
         public void StyleReset()
@@ -105,8 +104,7 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                PropertyName p_name = new PropertyName(this.GetQualifiedPropertyName("color"));
-                return p_name;
+                return new PropertyName(this.GetQualifiedPropertyName("color"));
             }
         }
         public void ColorReset()
@@ -144,8 +142,7 @@ namespace Melviren.SceneGraphChart.Properties
                 base.PropertyMap.GetPropertyColor(name, out color);
                 // Each read creates a new Melmedex Color from the store's Components Color fields,
                 // so edits to the result are not saved.
-                Melmedex.Utilities.Color result = new Melmedex.Utilities.Color(color.red, color.green, color.blue, color.alpha);
-                return result;
+                return new Melmedex.Utilities.Color(color.red, color.green, color.blue, color.alpha);
             }
             set
             {
@@ -173,8 +170,7 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                PropertyName p_name = new PropertyName(this.GetQualifiedPropertyName("base"));
-                return p_name;
+                return new PropertyName(this.GetQualifiedPropertyName("base"));
             }
         }
         public void BaseReset()
@@ -212,8 +208,7 @@ namespace Melviren.SceneGraphChart.Properties
                 base.PropertyMap.GetPropertyColor(name, out color);
                 // The base colour is converted like the line colour, field by field from red,
                 // green, blue and alpha.
-                Melmedex.Utilities.Color result = new Melmedex.Utilities.Color(color.red, color.green, color.blue, color.alpha);
-                return result;
+                return new Melmedex.Utilities.Color(color.red, color.green, color.blue, color.alpha);
             }
             set
             {
@@ -241,8 +236,7 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                PropertyName p_name = new PropertyName(this.GetQualifiedPropertyName("width"));
-                return p_name;
+                return new PropertyName(this.GetQualifiedPropertyName("width"));
             }
         }
         public void WidthReset()
@@ -306,8 +300,7 @@ namespace Melviren.SceneGraphChart.Properties
         {
             get
             {
-                PropertyName p_name = new PropertyName(this.GetQualifiedPropertyName("antiAlias"));
-                return p_name;
+                return new PropertyName(this.GetQualifiedPropertyName("antiAlias"));
             }
         }
         public void AntiAliasReset()

@@ -111,8 +111,7 @@ namespace Melviren.SceneGraphChart.Properties
         /// <returns>The resulting matrix</returns>
         public static Matrix4 Zero()
         {
-            Matrix4 matrix4 = new Matrix4(Matrix4.Initialise.Zero);
-            return matrix4;
+            return new Matrix4(Matrix4.Initialise.Zero);
         }
 
         /// <summary>
@@ -121,8 +120,7 @@ namespace Melviren.SceneGraphChart.Properties
         /// <returns>The resulting matrix</returns>
         public static Matrix4 Identity()
         {
-            Matrix4 matrix4 = new Matrix4(Matrix4.Initialise.Identity);
-            return matrix4;
+            return new Matrix4(Matrix4.Initialise.Identity);
         }
 
         /// <summary>

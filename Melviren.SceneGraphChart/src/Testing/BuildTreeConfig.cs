@@ -7,8 +7,7 @@ namespace Melviren.SceneGraphChart.Testing {
     {
         private static String GetPathFromEnvironment(String varName)
         {
-            String envDir = Environment.GetEnvironmentVariable(varName);
-            return envDir;
+            return Environment.GetEnvironmentVariable(varName);
         }        
 
         /// <summary>
