@@ -29,8 +29,8 @@ namespace Melviren.SceneGraphChart {
 
             // An absent id is sent as zero, and the separate HasValue flag passed beside it tells
             // the native side whether the zero is real.
-            ulong subObjectId = (ulong)(p_record.SubObjectId.HasValue  ? (long)p_record.SubObjectId : 0);
-            ulong contextId   = (ulong)(p_record.ContextId.HasValue    ? (long)p_record.ContextId : 0);
+            ulong subObjectId = p_record.SubObjectId.HasValue ? (ulong)p_record.SubObjectId : 0;
+            ulong contextId   = p_record.ContextId.HasValue ? (ulong)p_record.ContextId : 0;
 
             _selectionSet.AddSelection(p_record.Instance.Path, p_record.SubObjectId.HasValue, subObjectId ,p_record.ContextId.HasValue, contextId);
         }
@@ -55,8 +55,8 @@ namespace Melviren.SceneGraphChart {
 
             // Same encoding as when adding: zero stands in for a missing id and the flag says
             // whether it is meaningful.
-            ulong subObjectId = (ulong)(p_record.SubObjectId.HasValue  ? (long)p_record.SubObjectId : 0);
-            ulong contextId   = (ulong)(p_record.ContextId.HasValue    ? (long)p_record.ContextId : 0);
+            ulong subObjectId = p_record.SubObjectId.HasValue ? (ulong)p_record.SubObjectId : 0;
+            ulong contextId   = p_record.ContextId.HasValue ? (ulong)p_record.ContextId : 0;
 
             _selectionSet.RemSelection(p_record.Instance.Path, p_record.SubObjectId.HasValue, subObjectId, p_record.ContextId.HasValue, contextId);
         }
