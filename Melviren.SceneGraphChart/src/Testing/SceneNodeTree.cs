@@ -374,7 +374,7 @@ namespace Melviren.SceneGraphChart.Testing
 
             PushEnabled(node.Enabled);
 
-            AddCell(_row, 0, ChildColor, NodeLabel(node));
+            AddCell(_row, NodeColumn, ChildColor, NodeLabel(node));
             var _group = new GridViewGroup(_row);
             if (!_isEnabled.Peek())
                 _group.Collapse();
@@ -479,7 +479,7 @@ namespace Melviren.SceneGraphChart.Testing
             {
                 var _row = _tree.Rows.Add(GridViewAutoSizeMode.Updated);
                 _row.TextAlignment = Alignment.MiddleLeft;
-                AddCell(_row, 0, PropertyColor, "properties");
+                AddCell(_row, NodeColumn, PropertyColor, "properties");
                 _parent.Peek().Children.Add(_row);
                 _propertyGroups.Push(new GridViewGroup(_row));
                 _propertyGroups.Peek().Collapse();
@@ -509,8 +509,8 @@ namespace Melviren.SceneGraphChart.Testing
                 var _compRow = _tree.Rows.Add(GridViewAutoSizeMode.Updated);
                 _compRow.TextAlignment = Alignment.MiddleLeft;
                 _propertyGroups.Peek().Children.Add(_compRow);
-                AddCell(_compRow, 0, PropertyColor, name);
-                AddCell(_compRow, 1, PropertyColor, "");
+                AddCell(_compRow, NodeColumn, PropertyColor, name);
+                AddCell(_compRow, PropertyDefinedColumn, PropertyColor, "");
                 var _compGroup = new GridViewGroup(_compRow);
                 if (!_isEnabled.Peek())
                     _compGroup.Collapse();
@@ -614,7 +614,7 @@ namespace Melviren.SceneGraphChart.Testing
             var _target = getter();
             if (_target != null)
             {
-                AddCell(_row, 2, ReferenceColor, NodeLabel(_target as Node));
+                AddCell(_row, PropertyColumn, ReferenceColor, NodeLabel(_target as Node));
 
                 if (_mode == SceneGraphView.DeveloperWindowMode.Full)
                 {
@@ -628,7 +628,7 @@ namespace Melviren.SceneGraphChart.Testing
             }
             else
             {
-                AddCell(_row, 2, ReferenceColor, "<null>");
+                AddCell(_row, PropertyColumn, ReferenceColor, "<null>");
             }
         }
 
@@ -643,11 +643,11 @@ namespace Melviren.SceneGraphChart.Testing
             _row.TextAlignment = Alignment.MiddleLeft;
             _parent.Peek().Children.Add(_row);
             
-            AddCell(_row, 0, ReferenceColor, name);
-            AddCell(_row, 1, ReferenceColor, "");
+            AddCell(_row, NodeColumn, ReferenceColor, name);
+            AddCell(_row, PropertyDefinedColumn, ReferenceColor, "");
             var _value = getRefList();
             IEnumerable<Node> _valueList = _value as IEnumerable<Node>;
-            AddCell(_row, 2, ReferenceColor, string.Format("{0}", _valueList != null ? ListOperations.Count(_valueList) : 0));
+            AddCell(_row, PropertyColumn, ReferenceColor, string.Format("{0}", _valueList != null ? ListOperations.Count(_valueList) : 0));
             var _group = new GridViewGroup(_row);
             if (!_isEnabled.Peek())
                 _group.Collapse();
@@ -658,9 +658,9 @@ namespace Melviren.SceneGraphChart.Testing
                 _childRow.TextAlignment = Alignment.MiddleLeft;
                 _group.Children.Add(_childRow);
                 PushEnabled(_child.Enabled);
-                AddCell(_childRow, 0, ReferenceColor, i.ToString(), Alignment.MiddleRight);
+                AddCell(_childRow, NodeColumn, ReferenceColor, i.ToString(), Alignment.MiddleRight);
                 AddCell(_childRow, PropertyDefinedColumn, ReferenceColor, "");
-                AddCell(_childRow, 2, ReferenceColor, NodeLabel(_child));
+                AddCell(_childRow, PropertyColumn, ReferenceColor, NodeLabel(_child));
                 
                 if (_mode == SceneGraphView.DeveloperWindowMode.Full)
                 {
